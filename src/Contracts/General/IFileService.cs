@@ -1,0 +1,18 @@
+using System.Threading.Tasks;
+
+namespace TelreRen.Contracts.General
+{
+    public interface IFileService
+    {
+        /// <summary>
+        /// Returns the path of the saved file.
+        /// </summary>
+        Task<string> DownloadAndSave(string url);
+
+        /// <summary>
+        /// The "url" parameter holds the file bytes; name and extension make up the saved file
+        /// name.
+        /// </summary>
+        string DownloadAndSaveFromByte(byte[] url, string name, string extension = "");
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Prism.Mvvm;
+using TelreRen.Models;
+using TelreRen.Resources.Resx;
+
+namespace TelreRen.Controls
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GenderSwitchControl : SegmentedControl
+    {
+        /// <summary>
+        /// Male starts with IsSelected=true, so the DataTrigger on IsSelected paints it selected
+        /// before any tap.
+        /// </summary>
+        List<TabOption> OptionsAdd = new List<TabOption> {
+                new TabOption{Name=GeneralMessagesResource.Male,Code="M",Param="male", IsSelected=true},
+                new TabOption{Name=GeneralMessagesResource.Female,Code="F",Param="female"}
+            };
+        public List<TabOption> TabOptions { get => OptionsAdd; 
+            set  
+            { if (Object.Equals(TabOptions, value))
+                    return;
+                OptionsAdd = value;
+                OnPropertyChanged();
+            } }
+
+        public GenderSwitchControl()
+        {
+            InitializeComponent();
+
+            // Set directly as well as through the XAML binding, since the control sets no
+            // BindingContext in the code shown.
+            Segment.ItemsSource = TabOptions;
+
+            // Both the segment and this control start on the first option, so they agree.
+            Segment.ItemSelected = Segment.ItemsSource.FirstOrNull();
+            this.ItemSelected = Segment.ItemsSource.FirstOrNull();
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using TelreRen.Resources.Resx;
+using TelreRen.Models;
+using TelreRen.Models.Domain;
+using TelreRen.Controls;
+using TelreRen.Services.Hospitals;
+using TelreRen.Services.Vouchers;
+
+namespace TelreRen.Views
+{
+    public partial class HospitalsPage : ContentPage
+    {
+
+        public HospitalsPage()
+        {
+            InitializeComponent();
+        }
+
+        private void Segment_SelectedItemChanged(object sender, SelectedItemChangedEventArgs e)
+        {
+            // Assumes ItemSelected is a non-null TabOption; otherwise the cast or Name access
+            // throws.
+            TabOption tabO = (TabOption)Segment.ItemSelected;
+            // Tabs are matched by localized text, so names must come from the same resources; any
+            // other tab gets the flat list.
+            if (tabO.Name == GeneralMessagesResource.ByCity)
+            {
+                NewListHostel.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "FilteredGroupedData");
+            }
+            else
+            {
+                NewListHostel.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "FilteredData");
+            }
+        }
+
+        private void Search_Unfocused(object sender, FocusEventArgs e)
+        {
+        }
+
+        private void Search_Focused(object sender, FocusEventArgs e)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms.Xaml;
+
+namespace TelreRen.Views.PopUps
+{
+    [XamlFilePath("Views/PopUps/MessagePopUPView.xaml")]
+    public partial class MessagePopUPView
+    {
+        public MessagePopUPView()
+        {
+            // Loads the XAML layout, which also lets Prism autowire the view model.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace TelreRen.Views.Templates.SignUps
+{
+    public partial class SignUpStep1View : StackLayout
+    {
+        public SignUpStep1View()
+        {
+            // Builds the children declared in XAML; without it the layout stays empty.
+            InitializeComponent();
+        }
+    }
+}
