@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Newtonsoft.Json;
@@ -8,7 +11,6 @@ using Prism.Navigation;
 using PropertyChanged;
 using TelreRen.Contracts.Data;
 using TelreRen.Contracts.General;
-using TelreRen.Models.ApiModel;
 using TelreRen.Resources.Resx;
 using TelreRen.Services.Data;
 using Xamarin.Essentials;
@@ -59,6 +61,32 @@ public abstract class BaseViewModel : INotifyPropertyChanged, IInitialize, INavi
     #endregion
 
     #region Methods
+    /// <summary>
+    /// Fody weaves auto-property setters to call this; explicit callers pass the name or let the
+    /// compiler supply it.
+    /// </summary>
+    protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
+    {
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+
+    protected void RaisePropertyChanged([CallerMemberName] string propertyName = null) => OnPropertyChanged(propertyName);
+
+    protected void RaisePropertyChanged<T>(Expression<Func<T>> property) => OnPropertyChanged(((MemberExpression)property.Body).Member.Name);
+
+    /// <summary>
+    /// Returns false and raises nothing when the value is unchanged.
+    /// </summary>
+    protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
+    {
+        if (EqualityComparer<T>.Default.Equals(storage, value))
+            return false;
+
+        storage = value;
+        OnPropertyChanged(propertyName);
+        return true;
+    }
+
     private void OnConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
     {
         var access = e.NetworkAccess;

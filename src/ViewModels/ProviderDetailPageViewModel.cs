@@ -94,10 +94,10 @@ namespace TelreRen.ViewModels
             // The dialog text and buttons switch on IsFavorite; the highlighted button is Remove
             // when removing and Add when adding.
             get => new DelegateCommand(() => _dialogService.ShowDialog("MessagePopUPView",
-             new MessageBuilder(MessageType.YesNo,
+             new MessageBuilder(MessageType.Favorites,
                  Provider.IsFavorite ? GeneralMessagesResource.RemoveFromFavorite : GeneralMessagesResource.AddToFavoriteProvider,
                  Provider.IsFavorite ? "" : GeneralMessagesResource.AddToFavoriteProviderDes,
-                 Provider.IsFavorite ? GeneralMessagesResource.Remove : GeneralMessagesResource.Add, GeneralMessagesResource.Cancel, Provider.IsFavorite ? Action.LeftButton : Action.RightButton), param =>
+                 Provider.IsFavorite ? GeneralMessagesResource.Remove : GeneralMessagesResource.Add, GeneralMessagesResource.Cancel, Provider.IsFavorite ? Action.Remove : Action.Add), param =>
              {
                  // The popup returns the Ok key only when the user confirms; Cancel does nothing.
                  if (param.Parameters.ContainsKey(GeneralMessagesResource.Ok))

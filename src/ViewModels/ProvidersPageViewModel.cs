@@ -243,7 +243,7 @@ namespace TelreRen.ViewModels
                 return;
             }
             List<IGeneralItem> data = null;
-            var result = await RunSafe(_providerDirectoryService.GetCategoryGroups(SearchProvider.NetworkTypeData.Code), hasWitingIndicator : false);
+            var result = await RunSafe(_providerDirectoryService.GetCategoryGroups(SearchProvider.NetworkTypeData.Code), showLoading: false);
             
             if (result.SuccessResult)
             {
@@ -281,7 +281,7 @@ namespace TelreRen.ViewModels
 
             List<IGeneralItem> data = null;
             // A null category code is passed through when no category has been chosen.
-            var result = await RunSafe(_providerDirectoryService.GetAllSpecialty(SearchProvider.CategoryGroupData?.Code), hasWitingIndicator: false);
+            var result = await RunSafe(_providerDirectoryService.GetAllSpecialty(SearchProvider.CategoryGroupData?.Code), showLoading: false);
 
             if (result.SuccessResult)
             {
@@ -319,7 +319,7 @@ namespace TelreRen.ViewModels
                 }
             }
             List<IGeneralItem> data = null;
-            var result = await RunSafe(_providerDirectoryService.GetAllPueblos(SearchProvider.NetworkTypeData?.Code, SearchProvider.CategoryGroupData?.Code, SearchProvider.SpecialtyData?.Code), hasWitingIndicator: false);
+            var result = await RunSafe(_providerDirectoryService.GetAllPueblos(SearchProvider.NetworkTypeData?.Code, SearchProvider.CategoryGroupData?.Code, SearchProvider.SpecialtyData?.Code), showLoading: false);
 
             if (result.SuccessResult)
             {

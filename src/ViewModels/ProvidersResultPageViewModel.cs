@@ -137,7 +137,7 @@ namespace TelreRen.ViewModels
                 // an empty page, so the next scroll asks for the page after that.
                 SearchProvider.Page = SearchProvider.Page + 1;
 
-            var result = await RunSafe(_providerDirectoryService.GetGeneralInfo(SearchProvider), hasWitingIndicator: false);
+            var result = await RunSafe(_providerDirectoryService.GetGeneralInfo(SearchProvider), showLoading: false);
 
                 if (result.SuccessResult)
                 {

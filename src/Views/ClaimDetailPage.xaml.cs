@@ -1,13 +1,17 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+
 namespace TelreRen.Views
 {
-	public partial class ClaimDetailPage : ContentPage
-	{
-		public ClaimDetailPage()
-		{
-			// Loads the XAML layout; named elements stay null until this runs.
-			InitializeComponent();
-		}
-	}
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ClaimDetailPage : ContentPage
+    {
+        /// <summary>
+        /// Values come from the page's Claim binding, so the caller must set BindingContext.
+        /// </summary>
+        public ClaimDetailPage()
+        {
+            InitializeComponent();
+        }
+    }
 }

@@ -5,17 +5,12 @@ using Xamarin.Forms.Xaml;
 
 namespace TelreRen.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomePage : ContentPage
     {
-        public HomePage()
-        {
-            InitializeComponent();
-            // The template is assigned after InitializeComponent, since CardCarousel exists only
-            // once the XAML is loaded.
-            CardCarousel.ItemTemplate = CreateCardTemplate();
-            BindingContext = new HomePageViewModel(Navigation);
-        }
+        /// <summary>
+        /// The card template of CardCarousel; the view model comes from Prism's locator.
+        /// </summary>
+        private object LoadCardTemplate() => CreateCardTemplate().CreateContent();
 
         private DataTemplate CreateCardTemplate()
         {

@@ -5,13 +5,9 @@ using Xamarin.Forms.Xaml;
 
 namespace TelreRen.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomePage : ContentPage
     {
-        public HomePage()
-        {
-            InitializeComponent();
-        }
+        private object LoadOptionTemplate() => CreateOptionItemView();
 
         /// <summary>
         /// Page resources win over application resources for the same key; returns null when
@@ -37,12 +33,12 @@ namespace TelreRen.Views
             frame.BackgroundColor = Color.White;
             // Unboxing casts throw if a key is missing, since FindResource then returns null and
             // null cannot unbox to a Color or Thickness struct.
-            frame.BorderColor = (Color)FindResource("FrameColor");
+            frame.BorderColor = (OnPlatform<Color>)FindResource("FrameColor");
             frame.Padding = (Thickness)FindResource("HomeCardMarging");
 
             var tapGesture = new TapGestureRecognizer();
             tapGesture.SetBinding(TapGestureRecognizer.CommandProperty,
-                new Binding("BindingContext.ItemSelectedCommand", source: this.FindByName<Element>("ItemOptions")));
+                new Binding("BindingContext.ItemSelectedCommand", source: ItemOptions));
             tapGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
             frame.GestureRecognizers.Add(tapGesture);
 

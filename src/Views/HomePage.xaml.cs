@@ -10,8 +10,13 @@ using PanCardView.Controls;
 
 namespace TelreRen.Views
 {
-    public partial class HomePage
+    public partial class HomePage : ContentPage
     {
+        ToolbarItem SettingsItem;
+        PanCardView.CarouselView CardCarousel;
+        Frame TePaga, TePaga1, TePaga2;
+        StackLayout ItemOptions;
+
         public HomePage()
         {
             InitializeComponent();

@@ -4,10 +4,7 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using TelreRen.Resources.Resx;
 using TelreRen.Models;
-using TelreRen.Models.Domain;
 using TelreRen.Controls;
-using TelreRen.Services.Hospitals;
-using TelreRen.Services.Vouchers;
 
 namespace TelreRen.Views
 {
@@ -28,11 +25,11 @@ namespace TelreRen.Views
             // other tab gets the flat list.
             if (tabO.Name == GeneralMessagesResource.ByCity)
             {
-                NewListHostel.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "FilteredGroupedData");
+                NewListHostel.SetBinding(ItemsView<Xamarin.Forms.Cell>.ItemsSourceProperty, "FilteredGroupedData");
             }
             else
             {
-                NewListHostel.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "FilteredData");
+                NewListHostel.SetBinding(ItemsView<Xamarin.Forms.Cell>.ItemsSourceProperty, "FilteredData");
             }
         }
 

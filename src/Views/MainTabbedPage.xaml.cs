@@ -6,7 +6,7 @@ using Xamarin.Forms.PlatformConfiguration;
 
 namespace TelreRen.Views
 {
-    public partial class MainTabbedPage : TabbedPage
+    public partial class MainTabbedPage : Xamarin.Forms.TabbedPage
     {
         IOrientationHandler _orientationHandler;
 

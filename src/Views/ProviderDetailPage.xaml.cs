@@ -4,6 +4,13 @@ namespace TelreRen.Views
 {
     public partial class ProviderDetailPage : ContentPage
     {
+        public ProviderDetailPage ()
+        {
+            InitializeComponent ();
+            BindableLayout.SetItemTemplate (OfficeHours, CreateOfficeHourTemplate ());
+            BindableLayout.SetItemTemplate (Flags, CreateTextChipTemplate ());
+        }
+
         Style NormalTextStyle ()
         {
             object style;

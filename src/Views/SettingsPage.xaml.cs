@@ -8,6 +8,14 @@ using TelreRen.Helpers;
 
 namespace TelreRen.Views {
 	public partial class SettingsPage : ContentPage {
+		private SettingsPage TableView;
+		private TableSection tableSection;
+		private ViewCell toucIdCell;
+
+		public SettingsPage() {
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Builds the page in code, mirroring XAML output; the page registers itself in the name
 		/// scope under "TableView".
@@ -53,7 +61,7 @@ namespace TelreRen.Views {
 
 			var touchIdLayout = new StackLayout {
 				Orientation = StackOrientation.Horizontal,
-				Margin = FindResource<Thickness>("SectionTableMarginHack"),
+				Margin = FindResource<OnPlatform<Thickness>>("SectionTableMarginHack"),
 				Padding = FindResource<Thickness>("SectionMargin"),
 				BackgroundColor = Color.White
 			};
@@ -81,7 +89,7 @@ namespace TelreRen.Views {
 			var aboutSection = new TableSection();
 			aboutSection.SetValue(TableSectionBase.TitleProperty, "");
 			var privacyLabel = CreateLinkLabel("PrivacyPolicy", "BindingContext.OpenPrivacyPolicyCommand");
-			privacyLabel.Margin = FindResource<Thickness>("SectionTableMarginHack");
+			privacyLabel.Margin = FindResource<OnPlatform<Thickness>>("SectionTableMarginHack");
 			aboutSection.Add(new ViewCell { View = privacyLabel });
 			aboutSection.Add(new ViewCell { View = CreateLinkLabel("TermsConditions", "BindingContext.OpenTermsAndConditionCommand") });
 

@@ -1,6 +1,5 @@
 using TelreRen.Helpers;
 using TelreRen.ViewModels;
-using TelreRen.ViewModels.TePagaViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

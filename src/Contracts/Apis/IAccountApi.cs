@@ -1,47 +1,41 @@
-using System.Threading.Tasks;
-using TelreRen.Models;
-using TelreRen.Models.Responses;
-using Refit;
 using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+using Refit;
+using TelreRen.Models;
 
 namespace TelreRen.Contracts.Apis
 {
     /// <summary>
-    /// Refit contract for account endpoints; every call sends Authorization and a language header.
+    /// Refit contract for account endpoints. Every call sends the app-level "Mcsh3ad3r" header;
+    /// only calls made while signed in also send the user's Authorization token.
     /// </summary>
-    internal interface IAccountApi
+    public interface IAccountApi
     {
-        /// <summary>
-        /// Returns the raw response so callers can read either a success or an ErrorResponse body.
-        /// </summary>
-        [Post("/Account/Register")]
-        Task<HttpResponseMessage> SignUp([Header("Authorization")] string authorization, [Header("language")]string language, [Body] Register data, System.Threading.CancellationToken cancellationToken = default);
-
-        [Post("/Account/ForgotPasswordUser")]
-        Task<HttpResponseMessage> ForgotPassword([Header("Authorization")] string authorization, [Header("language")]string language, [Body] ForgotPassword data, System.Threading.CancellationToken cancellationToken = default);
-
-        [Get("/Account/GetRegistrationParametersList")]
-        Task<HttpResponseMessage> RegistrationTermsAndConditions([Header("Authorization")] string authorization, [Header("language")]string language, System.Threading.CancellationToken cancellationToken = default);
+        [Post("/api/Account/Register")]
+        Task<HttpResponseMessage> SignUp([Header("Mcsh3ad3r")] string authorization, [Header("Accept-Language")] string language, [Body]Register data, CancellationToken cancellationToken);
 
         /// <summary>
-        /// Two parameters both bind the Authorization header, so the request carries both values
-        /// under that one header name.
+        /// Form-url-encoded body, unlike the JSON bodies elsewhere in this interface.
         /// </summary>
-        [Post("/Account/ChangePassword")]
-        Task<HttpResponseMessage> ChangePassword([Header("Authorization")] string token, [Header("Authorization")] string authorization, [Header("language")]string language, [Body]ChangePassword data, System.Threading.CancellationToken cancellationToken = default);
+        [Post("/api/Account/ForgotPassword")]
+        Task<HttpResponseMessage> ForgotPassword([Header("Mcsh3ad3r")] string authorization, [Header("Accept-Language")] string language, [Body(BodySerializationMethod.UrlEncoded)] ForgotPassword data, CancellationToken cancellationToken);
+
+        [Get("/api/Account/RegistrationTermsAndConditions")]
+        Task<HttpResponseMessage> RegistrationTermsAndConditions([Header("Mcsh3ad3r")] string authorization, [Header("Accept-Language")] string language, CancellationToken cancellationToken);
+
+        [Post("/api/Account/ChangePassword")]
+        Task<HttpResponseMessage> ChangePassword([Header("Authorization")]string token, [Header("Mcsh3ad3r")] string authorization, [Header("Accept-Language")] string language, [Body] ChangePassword data, CancellationToken cancellationToken);
+
+        [Post("/api/Account/IsMemberAvailable")]
+        Task<HttpResponseMessage> IsMemberAvailable([Header("Mcsh3ad3r")] string authorization, [Header("Accept-Language")] string language, [Body]IsMemberData data, CancellationToken cancellationToken);
 
         /// <summary>
-        /// Checks whether a member number can still be registered.
+        /// Unlike the others here, this deserializes the body straight into a model, so a
+        /// non-success status surfaces as a Refit exception instead of a response to inspect.
         /// </summary>
-        [Post("/Account/IsAvailableMemberNumber")]
-        Task<HttpResponseMessage> IsMemberAvailable([Header("Authorization")] string authorization, [Header("language")]string language, [Body] IsMemberData data, System.Threading.CancellationToken cancellationToken = default);
-
-        /// <summary>
-        /// Deserializes the body straight into redirectCareExpand rather than returning the raw
-        /// response.
-        /// </summary>
-        [Get("/Account/GetLinkURLCareExpandMembers")]
-        Task<redirectCareExpand> RedirectCareExpand([Header("Authorization")] string token, [Header("Authorization")] string authorization, [Header("language")]string language, System.Threading.CancellationToken cancellationToken = default);
+        [Post("/api/Account/redirectCareExpand")]
+        Task<redirectCareExpand> RedirectCareExpand([Header("Authorization")] string token, [Header("Mcsh3ad3r")] string authorization, [Header("Accept-Language")] string language, CancellationToken cancellationToken);
 
     }
 }

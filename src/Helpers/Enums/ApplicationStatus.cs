@@ -8,7 +8,7 @@ namespace TelreRen.Helpers.Enums
     public enum ApplicationStatus
     {
         [Description("The application is available for use.")]
-        AppAvailable = 0,
+        HealthyApiEnvironment = 0,
         [Description("The application is under maintenance.")]
         AppMaintenanceInProgress = 1
     }

@@ -1,3 +1,5 @@
+using TelreRen.Contracts.General;
+
 namespace TelreRen.Helpers.Validators
 {
     public class IsNotNullOrEmptyRule<T> : IValidationRule<T>

@@ -52,7 +52,7 @@ namespace TelreRen.Services.Data
 
         private async Task<Response<List<Hospital>>> GetHostelsFromApi()
         {
-            var response = await RemoteRequestAsync(_hospitalsApi.Client.GetAll(_settingsService.Token, ApiKey, Config.AppLanguage, new CancellationTokenSource().Token));
+            var response = await RemoteRequestAsync<List<Hospital>>(_hospitalsApi.Client.GetAll(_settingsService.Token, ApiKey, Config.AppLanguage, new CancellationTokenSource().Token));
 
             if (response.SuccessResult)
             {

@@ -52,7 +52,7 @@ namespace TelreRen.Services.Data
         {
             // Members are requested with BRANELORContractNumber, while GetMoop below passes
             // ContractNumber; the two settings are separate values.
-            var response = await RemoteRequestAsync(_medicalServiceHistoryApi.Client.GetMembers(_settingsService.Token, ApiKey, Config.AppLanguage,_settingsService.BRANELORContractNumber, new CancellationTokenSource().Token));
+            var response = await RemoteRequestAsync<List<MemberCard>>(_medicalServiceHistoryApi.Client.GetMembers(_settingsService.Token, ApiKey, Config.AppLanguage,_settingsService.BRANELORContractNumber, new CancellationTokenSource().Token));
 
             if (response.SuccessResult)
             {
@@ -82,7 +82,7 @@ namespace TelreRen.Services.Data
 
         private async Task<Response<List<Moop>>> GetGetMoopApi()
         {
-            var response = await RemoteRequestAsync(_medicalServiceHistoryApi.Client.GetMoop(_settingsService.Token, ApiKey, Config.AppLanguage, _settingsService.ContractNumber, new CancellationTokenSource().Token));
+            var response = await RemoteRequestAsync<List<Moop>>(_medicalServiceHistoryApi.Client.GetMoop(_settingsService.Token, ApiKey, Config.AppLanguage, _settingsService.ContractNumber, new CancellationTokenSource().Token));
 
             if (response.SuccessResult)
             {
@@ -97,7 +97,7 @@ namespace TelreRen.Services.Data
         /// </summary>
         public async Task<Response<ClaimResult>> SearchSearchMedicalHistory(string from, string to, ClaimTypesData claimTypesData, string code)
         {
-            return await RemoteRequestAsync(_medicalServiceHistoryApi.Client.SearchMedicalHistory(_settingsService.Token,
+            return await RemoteRequestAsync<ClaimResult>(_medicalServiceHistoryApi.Client.SearchMedicalHistory(_settingsService.Token,
                                                                                                                         ApiKey, 
                                                                                                                                     Config.AppLanguage,
                                                                                                                                             code,
@@ -110,7 +110,7 @@ namespace TelreRen.Services.Data
         /// </summary>
         public async Task<Response<Report>> GetReport(string from, string to, ClaimTypesData claimTypesData, string code)
         {
-            return await RemoteRequestAsync(_medicalServiceHistoryApi.Client.GetReport(_settingsService.Token,
+            return await RemoteRequestAsync<Report>(_medicalServiceHistoryApi.Client.GetReport(_settingsService.Token,
                                                                                                                         ApiKey,
                                                                                                                                     Config.AppLanguage,
                                                                                                                                             code,

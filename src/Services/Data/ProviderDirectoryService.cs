@@ -36,7 +36,7 @@ namespace TelreRen.Services.Data
         /// </summary>
         public async Task<Response<ProvidersResponse>> GetGeneralInfo(SearchProvider searchProvider)
         {
-            return await RemoteRequestAsync(_providerDirectoryApi.Client.GetGeneralInfo(_settingsService.Token, 
+            return await RemoteRequestAsync<ProvidersResponse>(_providerDirectoryApi.Client.GetGeneralInfo(_settingsService.Token, 
                                                                                                             ApiKey,
                                                                                                                           _settingsService.BRANELORContractNumber, 
                                                                                                                                     Config.AppLanguage,
@@ -55,7 +55,7 @@ namespace TelreRen.Services.Data
         /// </summary>
         public async Task<Response<Contractor>> GetProviderDetail(string id)
         {
-            return await RemoteRequestAsync(_providerDirectoryApi.Client.GetProviderDetail(_settingsService.Token, ApiKey, _settingsService.BRANELORContractNumber, Config.AppLanguage, id,
+            return await RemoteRequestAsync<Contractor>(_providerDirectoryApi.Client.GetProviderDetail(_settingsService.Token, ApiKey, _settingsService.BRANELORContractNumber, Config.AppLanguage, id,
                                                                                                                         									 new CancellationTokenSource().Token));
         }
 
@@ -65,7 +65,7 @@ namespace TelreRen.Services.Data
         /// </summary>
         public async Task<Response<List<Category>>> GetCategoryGroups(string provider)
         {
-            return await RemoteRequestAsync(_providerDirectoryApi.Client.GetCategoryGroups(_settingsService.Token, 
+            return await RemoteRequestAsync<List<Category>>(_providerDirectoryApi.Client.GetCategoryGroups(_settingsService.Token, 
                                                                                                 ApiKey,
                                                                                                     Config.AppLanguage,
                                                                                                         _settingsService.BRANELORContractNumber, 
@@ -79,7 +79,7 @@ namespace TelreRen.Services.Data
         /// </summary>
         public async Task<Response<List<Town>>> GetAllPueblos(string provider, string categorygroupCode, string specialtyCode)
         {
-            return await RemoteRequestAsync(_providerDirectoryApi.Client.GetAllPueblos(_settingsService.Token, ApiKey, Config.AppLanguage, _settingsService.BRANELORContractNumber, provider, categorygroupCode, specialtyCode,
+            return await RemoteRequestAsync<List<Town>>(_providerDirectoryApi.Client.GetAllPueblos(_settingsService.Token, ApiKey, Config.AppLanguage, _settingsService.BRANELORContractNumber, provider, categorygroupCode, specialtyCode,
                                                                                                                         										new CancellationTokenSource().Token));            
         }
 
@@ -88,7 +88,7 @@ namespace TelreRen.Services.Data
         /// </summary>
         public async Task<Response<List<Specialty>>> GetAllSpecialty(string categorygroupCode)
         {
-            return await RemoteRequestAsync(_providerDirectoryApi.Client.GetAllSpecialty(_settingsService.Token, ApiKey, Config.AppLanguage, _settingsService.BRANELORContractNumber, categorygroupCode,
+            return await RemoteRequestAsync<List<Specialty>>(_providerDirectoryApi.Client.GetAllSpecialty(_settingsService.Token, ApiKey, Config.AppLanguage, _settingsService.BRANELORContractNumber, categorygroupCode,
                                                                                                                         										new CancellationTokenSource().Token));
         }
     }

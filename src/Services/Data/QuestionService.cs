@@ -35,7 +35,7 @@ namespace TelreRen.Services.Data
         {
             // Returns the user's own questions with their answers; this needs the session token
             // and is never cached.
-            return await RemoteRequestAsync(_questionApi.Client.GetUserSecurityAnswers(_settings.Token, ApiKey, Config.AppLanguage, new CancellationTokenSource().Token));
+            return await RemoteRequestAsync<List<SecurityQuestion>>(_questionApi.Client.GetUserSecurityAnswers(_settings.Token, ApiKey, Config.AppLanguage, new CancellationTokenSource().Token));
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace TelreRen.Services.Data
         /// </summary>
         public async Task<Response<SuccessReponse>> UpdateUserSecurityAnswers(QAData data)
         {
-            return await RemoteRequestAsync(_questionApi.Client.UpdateUserSecurityAnswers(_settings.Token, ApiKey, Config.AppLanguage, data, new CancellationTokenSource().Token));
+            return await RemoteRequestAsync<SuccessReponse>(_questionApi.Client.UpdateUserSecurityAnswers(_settings.Token, ApiKey, Config.AppLanguage, data, new CancellationTokenSource().Token));
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace TelreRen.Services.Data
         private async Task<Response<List<SecurityQuestion>>> GetQuestionsFromApi()
         {
             // No session token is sent, so the question list can be loaded before sign-in.
-            var response = await RemoteRequestAsync(_questionApi.Client.GetQuestions(ApiKey, Config.AppLanguage, new CancellationTokenSource().Token));
+            var response = await RemoteRequestAsync<List<SecurityQuestion>>(_questionApi.Client.GetQuestions(ApiKey, Config.AppLanguage, new CancellationTokenSource().Token));
 
             if (response.SuccessResult)
             {

@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelreRen.Views.PopUps
 {
-    [XamlFilePath("Views/PopUps/MessagePopUPView.xaml")]
     public partial class MessagePopUPView
     {
         public MessagePopUPView()

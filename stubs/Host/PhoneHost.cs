@@ -1,0 +1,317 @@
+// Stand-in for the phone: runs a Xamarin.Forms app without a platform, pumps its main thread, raises page
+// Appearing/Disappearing, shows alerts and action sheets, and takes the user's commands (console or tests).
+using System.Text;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace TelreRen.Host
+{
+    public sealed partial class PhoneHost : IDisposable
+    {
+        static PhoneHost _running;
+        readonly object _gate = new();
+        readonly MainLoop _loop = new();
+        readonly List<(string Text, string[] Buttons, Action<string> Answer)> _dialogs = new();
+        readonly Action _onDispose;
+        readonly TextWriter _console;
+        readonly LogWriter _log;
+        readonly IDisposable _httpWatch;
+        Application _app;
+        List<Page> _shown = new();
+        Screen _screen = new();
+        bool _asleep, _disposed;
+
+        /// <summary>How long one command may take to settle (queued work, HTTP requests) before the screen is drawn anyway.</summary>
+        public static TimeSpan SettleTimeout { get; set; } = TimeSpan.FromSeconds(15);
+
+        PhoneHost(Action onDispose)
+        {
+            _onDispose = onDispose;
+            _console = Console.Out;
+            Console.SetOut(_log = new LogWriter(_console));
+            _httpWatch = _loop.WatchHttp();
+        }
+
+        // Sets up Xamarin.Forms as a platform does, creates the app on the main thread and sends start.
+        static PhoneHost Launch(Func<Application> createApp, Action onDispose)
+        {
+            if (_running != null) throw new InvalidOperationException("a PhoneHost is already running in this process; dispose it first");
+            var host = _running = new PhoneHost(onDispose);
+            try
+            {
+                host.Do(() =>
+                {
+                    Device.PlatformServices = new PlatformServices(host._loop);
+                    Device.SetIdiom(TargetIdiom.Phone);
+                    DependencyService.Register<ISystemResourcesProvider, SystemResources>();
+                    MessagingCenter.Subscribe<Page, AlertArguments>(host, Page.AlertSignalName, (_, a) => host.AddDialog(
+                        $"[alert] {a.Title}\n{a.Message}", new[] { a.Accept, a.Cancel }, b => a.SetResult(b == a.Accept)));
+                    MessagingCenter.Subscribe<Page, ActionSheetArguments>(host, Page.ActionSheetSignalName, (_, a) => host.AddDialog(
+                        $"[action sheet] {a.Title}", a.Buttons.Append(a.Destruction).Append(a.Cancel).ToArray(), a.SetResult));
+                    host._app = createApp();
+                    host._app.SendStart();
+                });
+            }
+            catch
+            {
+                host.Dispose();
+                throw;
+            }
+            return host;
+        }
+
+        /// <summary>The current page drawn as text; numbered elements are the ones commands act on.</summary>
+        public string Screen => Get(() => _screen.Text);
+
+        /// <summary>The pending alert or action sheet as text (its answers on the last line), or null.</summary>
+        public string Dialog => Get(() => _dialogs.Count == 0 ? null : $"{_dialogs[0].Text}\nanswers: {string.Join(" | ", _dialogs[0].Buttons)}");
+
+        /// <summary>The "[phone] ..." lines printed since the start (what the device did: dialer, browser, orientation...).</summary>
+        public string DeviceLog => _log.Lines;
+
+        public void Tap(int number) => Act(number, c => c.Tap);
+        public void Tap(string text) => Act(text, c => c.Tap);
+        public void Type(int number, string text) => Act(number, c => c.Type, text);
+        public void Type(string placeholderOrLabel, string text) => Act(placeholderOrLabel, c => c.Type, text);
+        public void Pick(int number, string item) => Act(number, c => c.Pick, item);
+        public void Pick(string pickerOrList, string item) => Act(pickerOrList, c => c.Pick, item);
+        public void Toggle(int number) => Act(number, c => c.Toggle);
+        public void Toggle(string label) => Act(label, c => c.Toggle);
+        public void Tab(int number) => Act(number, c => c.IsTab ? c.Tap : null);
+        public void Tab(string title) => Act(title, c => c.IsTab ? c.Tap : null);
+
+        /// <summary>The hardware back button: the top modal page handles it or is popped, else the main page handles it.</summary>
+        public void Back() => Do(() =>
+        {
+            NoDialog();
+            var modal = _app.MainPage?.Navigation.ModalStack.LastOrDefault();
+            if (modal != null) { if (!modal.SendBackButtonPressed()) modal.Navigation.PopModalAsync(); }
+            else if (_app.MainPage?.SendBackButtonPressed() != true) Console.WriteLine("[phone] back: nothing to go back to, the app stays open");
+        });
+
+        /// <summary>Answers the pending alert or action sheet with one of its buttons' text.</summary>
+        public void Answer(string button) => Do(() =>
+        {
+            if (_dialogs.Count == 0) throw new InvalidOperationException("no dialog is open");
+            var dialog = _dialogs[0];
+            var chosen = dialog.Buttons.FirstOrDefault(b => string.Equals(b, button?.Trim(), StringComparison.OrdinalIgnoreCase))
+                ?? throw new ArgumentException($"answer one of: {string.Join(" | ", dialog.Buttons)}");
+            _dialogs.RemoveAt(0);
+            dialog.Answer(chosen);
+        });
+
+        /// <summary>The app goes to the background: its pages disappear, then it gets OnSleep.</summary>
+        public void Sleep() => Do(() =>
+        {
+            if (_asleep) return;
+            _asleep = true;
+            UpdateAppearing();
+            _app.SendSleep();
+        });
+
+        /// <summary>The app comes back: it gets OnResume, then its page appears.</summary>
+        public void Resume() => Do(() =>
+        {
+            if (!_asleep) return;
+            _asleep = false;
+            _app.SendResume();
+        });
+
+        /// <summary>Waits until the text shows on the screen or in the dialog; throws TimeoutException (with the screen) if it does not.</summary>
+        public void WaitFor(string text, TimeSpan? timeout = null)
+        {
+            var until = DateTime.UtcNow + (timeout ?? TimeSpan.FromSeconds(10));
+            while (true)
+            {
+                var shown = Screen + Dialog;
+                if (shown.Contains(text, StringComparison.OrdinalIgnoreCase)) return;
+                if (DateTime.UtcNow > until) throw new TimeoutException($"\"{text}\" did not show. The screen:\n{shown}");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>Runs one typed command: tap N|TEXT, type N TEXT, pick N ITEM, toggle N, tab N, back, sleep, resume, quit.
+        /// While a dialog is open, the line is its answer. Returns false on quit.</summary>
+        public bool Run(string line)
+        {
+            line = line?.Trim() ?? "quit";
+            var parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            var verb = parts.FirstOrDefault()?.ToLowerInvariant() ?? "";
+            if (Dialog != null && verb is not ("quit" or "sleep" or "resume")) { Answer(line); return true; }
+            string Rest(int from) => from < parts.Length ? string.Join(' ', parts[from..]) : throw new ArgumentException($"usage: {verb} N{(verb is "type" or "pick" ? " TEXT" : "")}");
+            int? number = parts.Length > 1 && int.TryParse(parts[1], out var n) ? n : null;
+            switch (verb)
+            {
+                case "tap" when number != null: Tap(number.Value); break;
+                case "tap": Tap(Rest(1)); break;
+                case "type" when number != null: Type(number.Value, Rest(2)); break;
+                case "pick" when number != null: Pick(number.Value, Rest(2)); break;
+                case "toggle" when number != null: Toggle(number.Value); break;
+                case "toggle": Toggle(Rest(1)); break;
+                case "tab" when number != null: Tab(number.Value); break;
+                case "tab": Tab(Rest(1)); break;
+                case "back": Back(); break;
+                case "sleep": Sleep(); break;
+                case "resume": Resume(); break;
+                case "quit": Quit(); return false;
+                case "": Get(() => 0); break;
+                default: throw new ArgumentException("commands: tap N, type N TEXT, pick N ITEM, toggle N, tab N, back, sleep, resume, quit");
+            }
+            return true;
+        }
+
+        /// <summary>The user closes the app: it goes to sleep, then the host stops (and the server it started).</summary>
+        public void Quit()
+        {
+            if (_disposed) return;
+            Sleep();
+            Dispose();
+        }
+
+        public void Dispose()
+        {
+            lock (_gate)
+            {
+                if (_disposed) return;
+                if (_app != null && !_asleep) try { Sleep(); } catch { }
+                _disposed = true;
+                _loop.Close();
+                MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+                MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
+                Application.Current = null;
+                _httpWatch.Dispose();
+                Console.SetOut(_console);
+                try { _onDispose?.Invoke(); }
+                finally { _running = null; }
+            }
+        }
+
+        void Act(int number, Func<Control, Action> action) => Do(() => Act(Find(number), action));
+        void Act(int number, Func<Control, Action<string>> action, string text) => Do(() => Act(Find(number), c => action(c) is { } a ? () => a(text) : null));
+        void Act(string text, Func<Control, Action> action) => Do(() => Act(Find(text, c => action(c) != null), action));
+        void Act(string text, Func<Control, Action<string>> action, string value) =>
+            Do(() => Act(Find(text, c => action(c) != null), c => action(c) is { } a ? () => a(value) : null));
+
+        void Act(Control control, Func<Control, Action> action)
+        {
+            NoDialog();
+            var run = action(control) ?? throw new ArgumentException($"{control}: that command does not apply to it");
+            if (!control.Disabled) run();   // as on a phone, a disabled element ignores the user
+        }
+
+        Control Find(int number) => _screen.Controls.FirstOrDefault(c => c.Number == number)
+            ?? throw new ArgumentException($"there is no [{number}] on the screen");
+
+        Control Find(string text, Func<Control, bool> can)
+        {
+            var candidates = _screen.Controls.Where(can).ToList();
+            try { return Host.Screen.Match(candidates, text, c => c.Text); }
+            catch (ArgumentException) { return Host.Screen.Match(candidates, text, c => c.Near); }
+        }
+
+        void NoDialog()
+        {
+            if (_dialogs.Count > 0) throw new InvalidOperationException("a dialog is open: answer it first");
+            if (_asleep) throw new InvalidOperationException("the app is in the background: resume it first");
+        }
+
+        void AddDialog(string text, string[] buttons, Action<string> answer)
+        {
+            lock (_dialogs) _dialogs.Add((text, buttons.Where(b => !string.IsNullOrEmpty(b)).Distinct().ToArray(), answer));
+        }
+
+        T Get<T>(Func<T> read)
+        {
+            T result = default;
+            Do(() => { });
+            lock (_gate) result = read();
+            return result;
+        }
+
+        // Runs an action on the main thread (the calling thread, with the main loop as its SynchronizationContext),
+        // then lets the app settle: queued work, Appearing/Disappearing, drawing (and the rows it shows appearing).
+        void Do(Action action)
+        {
+            lock (_gate)
+            {
+                ObjectDisposedException.ThrowIf(_disposed, this);
+                var previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(_loop);
+                _loop.Thread = Thread.CurrentThread;
+                try
+                {
+                    action();
+                    for (var round = 0; round < 50; round++)
+                    {
+                        _loop.PumpUntilIdle(SettleTimeout);
+                        var changed = UpdateAppearing();
+                        _screen = _asleep ? new Host.Screen { Text = "(the app is in the background)\n" } : Host.Screen.Draw(Chain());
+                        _screen.ItemsAppearing.ForEach(raise => raise());
+                        if (!changed && _screen.ItemsAppearing.Count == 0) break;
+                    }
+                }
+                finally
+                {
+                    _loop.Thread = null;
+                    SynchronizationContext.SetSynchronizationContext(previous);
+                }
+            }
+        }
+
+        // The visible pages: the top modal page (else the main page), then each container's current page.
+        List<Page> Chain()
+        {
+            var chain = new List<Page>();
+            for (var page = _app?.MainPage?.Navigation.ModalStack.LastOrDefault() ?? _app?.MainPage; page != null; page = (page as IPageContainer<Page>)?.CurrentPage)
+                chain.Add(page);
+            return chain;
+        }
+
+        // Diffs the visible pages with the previous ones: those that left disappear (innermost first), those that
+        // joined appear (outermost first; Xamarin.Forms' own cascade to CurrentPage is guarded against repeats).
+        bool UpdateAppearing()
+        {
+            var now = _asleep ? new List<Page>() : Chain();
+            foreach (var page in now) page.IsPlatformEnabled = true;   // lets its DisplayAlert/DisplayActionSheet through
+            var gone = _shown.Where(p => !now.Contains(p)).Reverse().ToList();
+            var joined = now.Where(p => !_shown.Contains(p)).ToList();
+            _shown = now;
+            gone.ForEach(p => p.SendDisappearing());
+            joined.ForEach(p => p.SendAppearing());
+            return gone.Count + joined.Count > 0;
+        }
+
+        // Console.Out tee that keeps the "[phone] ..." lines.
+        sealed class LogWriter(TextWriter inner) : TextWriter
+        {
+            readonly StringBuilder _line = new(), _lines = new();
+            public override Encoding Encoding => inner.Encoding;
+            public string Lines { get { lock (_lines) return _lines.ToString(); } }
+
+            public override void Write(char value)
+            {
+                inner.Write(value);
+                Keep(value);
+            }
+
+            public override void Write(string value)
+            {
+                inner.Write(value);
+                foreach (var c in value ?? "") Keep(c);
+            }
+
+            void Keep(char value)
+            {
+                lock (_lines)
+                {
+                    if (value != '\n') { _line.Append(value); return; }
+                    var line = _line.ToString().TrimEnd('\r');
+                    if (line.StartsWith("[phone]")) _lines.AppendLine(line);
+                    _line.Clear();
+                }
+            }
+
+            public override void Flush() => inner.Flush();
+        }
+    }
+}
