@@ -4,13 +4,12 @@ using PropertyChanged;
 namespace TelreRen.Models
 {
     /// <summary>
-    /// One claim of the medical services history. ClaimType ("Medical", "Dental", "Pharmacy") is
+    /// One claim of the medical services history. TypeService ("Medical", "Dental", "Pharmacy") is
     /// the key the result list is grouped on.
     /// </summary>
     [AddINotifyPropertyChangedInterface]
     public class Claim
     {
-        public string ClaimType { get; set; }
         public string Description { get; set; }
         public string Provider { get; set; }
         public string TypeService { get; set; }

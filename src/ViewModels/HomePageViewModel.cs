@@ -779,8 +779,8 @@ namespace TelreRen.ViewModels
                     var cards = MemberCardList.Where(x => x.Name == x.Name).First();
                     var fileResult = _fileService?.DownloadAndSaveFromByte(
                                               Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf),
-                                              ".pdf",
-                                              "");
+                                              $"{AppResources.CoverageShare} {cards.Name}",
+                                              ".pdf");
 
                     FileName.File = fileResult;
                     FileName.Name = cards.Name;

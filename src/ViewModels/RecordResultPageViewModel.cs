@@ -132,7 +132,7 @@ namespace TelreRen.ViewModels
                         // saved with a ".pdf" extension; malformed Base64 makes
                         // Convert.FromBase64String throw here.
                         var path = _fileService.DownloadAndSaveFromByte(
-                            System.Convert.FromBase64String(response.Result.ReportPDFBase64), ".pdf");
+                            System.Convert.FromBase64String(response.Result.ReportPDFBase64), GeneralMessagesResource.Record, ".pdf");
                         // An empty or null path means the file was not saved, so the user gets an
                         // alert instead of the share sheet.
                         if (!string.IsNullOrEmpty(path))

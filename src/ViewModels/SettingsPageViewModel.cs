@@ -54,13 +54,13 @@ namespace TelreRen.ViewModels
         {
             get
             {
-                return _isTouchIdEnabled;
+                return _settings.UseFigerPrint;
             }
             set
             {
-                if (_isTouchIdEnabled != value)
+                if (_settings.UseFigerPrint != value)
                 {
-                    _isTouchIdEnabled = value;
+                    _settings.UseFigerPrint = value;
                     RaisePropertyChanged(() => IsTouchIdEnabled);
                 }
             }
@@ -111,7 +111,7 @@ namespace TelreRen.ViewModels
             {
                 await Email.ComposeAsync(new EmailMessage
                 {
-                    Subject = _resourceManagerHelper.GetValue("ContactSupportEmailBody"),
+                    Subject = _resourceManagerHelper.GetValue("ContactSupportEmailTitle"),
                     Body = _resourceManagerHelper.GetValue("ContactSupportEmailBody"),
                     To = new List<string> { _resourceManagerHelper.GetValue("ContactSupportEmail") }
                 });

@@ -400,7 +400,7 @@ namespace TelreRen.ViewModels
             {
                 Subject = _resourceManagerHelper.GetValue("QuestionTePaga"),
                 Body = _resourceManagerHelper.GetValue("QuestionTePaga"),
-                To = new List<string> { _resourceManagerHelper.GetValue("EmailIssueTePaga") }
+                To = new List<string> { _resourceManagerHelper.GetValue("EmailIssueTePagaTo") }
             };
             // Xamarin.Essentials throws FeatureNotSupportedException when no email client is
             // available. Nothing here catches it, so the analytics event is logged only after the

@@ -179,7 +179,7 @@ namespace TelreRen.Host
         void DrawList(ListView lv)
         {
             var rows = new List<Control>();
-            Line($"[{Add(new Control { Kind = "list", Disabled = !lv.IsEnabled, Pick = item => Match(rows, item, r => r.Text).Tap() })}] list:");
+            Line($"[{Add(new Control { Kind = "list", Text = "list", Disabled = !lv.IsEnabled, Pick = item => Match(rows, item, r => r.Text).Tap() })}] list:");
             _indent += "  ";
             if (lv.HeaderElement != null) Element(lv.HeaderElement);
             var appeared = Appeared.GetOrCreateValue(lv);
@@ -248,7 +248,7 @@ namespace TelreRen.Host
             var indent = _indent;
             if (selectable != null)
             {
-                Line($"[{Add(new Control { Kind = "list", Disabled = !iv.IsEnabled, Pick = item => Match(rows, item, r => r.Text).Tap() })}] list:");
+                Line($"[{Add(new Control { Kind = "list", Text = "list", Disabled = !iv.IsEnabled, Pick = item => Match(rows, item, r => r.Text).Tap() })}] list:");
                 _indent += "  ";
             }
             if (items.Count == 0)
