@@ -1,5 +1,6 @@
 // Stand-in for the phone: runs a Xamarin.Forms app without a platform, pumps its main thread, raises page
 // Appearing/Disappearing, shows alerts and action sheets, and takes the user's commands (console or tests).
+using System.Globalization;
 using System.Text;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -13,7 +14,7 @@ namespace TelreRen.Host
         readonly MainLoop _loop = new();
         readonly List<(string Text, string[] Buttons, Action<string> Answer)> _dialogs = new();
         readonly Action _onDispose;
-        readonly TextWriter _console;
+        readonly TextWriter _console = Console.Out;
         readonly LogWriter _log;
         readonly IDisposable _httpWatch;
         Application _app;
@@ -21,21 +22,25 @@ namespace TelreRen.Host
         Screen _screen = new();
         bool _asleep, _disposed;
 
-        /// <summary>How long one command may take to settle (queued work, HTTP requests) before the screen is drawn anyway.</summary>
+        // How long one command may take to settle (queued work, HTTP requests) before the screen is drawn anyway.
         public static TimeSpan SettleTimeout { get; set; } = TimeSpan.FromSeconds(15);
 
         PhoneHost(Action onDispose)
         {
             _onDispose = onDispose;
-            _console = Console.Out;
             Console.SetOut(_log = new LogWriter(_console));
             _httpWatch = _loop.WatchHttp();
+        }
+
+        static void NotRunning()
+        {
+            if (_running != null) throw new InvalidOperationException("a PhoneHost is already running in this process; dispose it first");
         }
 
         // Sets up Xamarin.Forms as a platform does, creates the app on the main thread and sends start.
         static PhoneHost Launch(Func<Application> createApp, Action onDispose)
         {
-            if (_running != null) throw new InvalidOperationException("a PhoneHost is already running in this process; dispose it first");
+            NotRunning();
             var host = _running = new PhoneHost(onDispose);
             try
             {
@@ -43,6 +48,7 @@ namespace TelreRen.Host
                 {
                     Device.PlatformServices = new PlatformServices(host._loop);
                     Device.SetIdiom(TargetIdiom.Phone);
+                    if (CultureInfo.CurrentCulture.Name == "") CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("en-US");   // a phone has a locale
                     DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                     MessagingCenter.Subscribe<Page, AlertArguments>(host, Page.AlertSignalName, (_, a) => host.AddDialog(
                         $"[alert] {a.Title}\n{a.Message}", new[] { a.Accept, a.Cancel }, b => a.SetResult(b == a.Accept)));
@@ -60,36 +66,36 @@ namespace TelreRen.Host
             return host;
         }
 
-        /// <summary>The current page drawn as text; numbered elements are the ones commands act on.</summary>
+        // The current page as text; its numbered elements are what the commands act on.
         public string Screen => Get(() => _screen.Text);
-
-        /// <summary>The pending alert or action sheet as text (its answers on the last line), or null.</summary>
+        // The pending alert or action sheet (its answers on the last line), or null.
         public string Dialog => Get(() => _dialogs.Count == 0 ? null : $"{_dialogs[0].Text}\nanswers: {string.Join(" | ", _dialogs[0].Buttons)}");
-
-        /// <summary>The "[phone] ..." lines printed since the start (what the device did: dialer, browser, orientation...).</summary>
+        // The "[phone] ..." lines printed since the start: what the device did (dialer, browser, orientation...).
         public string DeviceLog => _log.Lines;
 
-        public void Tap(int number) => Act(number, c => c.Tap);
-        public void Tap(string text) => Act(text, c => c.Tap);
-        public void Type(int number, string text) => Act(number, c => c.Type, text);
-        public void Type(string placeholderOrLabel, string text) => Act(placeholderOrLabel, c => c.Type, text);
-        public void Pick(int number, string item) => Act(number, c => c.Pick, item);
-        public void Pick(string pickerOrList, string item) => Act(pickerOrList, c => c.Pick, item);
-        public void Toggle(int number) => Act(number, c => c.Toggle);
-        public void Toggle(string label) => Act(label, c => c.Toggle);
-        public void Tab(int number) => Act(number, c => c.IsTab ? c.Tap : null);
-        public void Tab(string title) => Act(title, c => c.IsTab ? c.Tap : null);
+        // An element by its number, or by its text (exact, else the first that contains it; inputs: placeholder, else
+        // the label shown just before it).
+        public void Tap(int number) => Act(number, null, c => c.Tap);
+        public void Tap(string text) => Act(text, null, c => c.Tap);
+        public void Type(int number, string text) => Act(number, text, c => c.Type);
+        public void Type(string placeholderOrLabel, string text) => Act(placeholderOrLabel, text, c => c.Type);
+        public void Pick(int number, string item) => Act(number, item, c => c.Pick);
+        public void Pick(string pickerOrList, string item) => Act(pickerOrList, item, c => c.Pick);
+        public void Toggle(int number) => Act(number, null, c => c.Toggle);
+        public void Toggle(string label) => Act(label, null, c => c.Toggle);
+        public void Tab(int number) => Act(number, null, c => c.Kind == "tab" ? c.Tap : null);
+        public void Tab(string title) => Act(title, null, c => c.Kind == "tab" ? c.Tap : null);
 
-        /// <summary>The hardware back button: the top modal page handles it or is popped, else the main page handles it.</summary>
+        // The hardware back button, as Android handles it: the top modal page, else the main page.
         public void Back() => Do(() =>
         {
             NoDialog();
             var modal = _app.MainPage?.Navigation.ModalStack.LastOrDefault();
             if (modal != null) { if (!modal.SendBackButtonPressed()) modal.Navigation.PopModalAsync(); }
-            else if (_app.MainPage?.SendBackButtonPressed() != true) Console.WriteLine("[phone] back: nothing to go back to, the app stays open");
+            else if (_app.MainPage?.SendBackButtonPressed() != true) Console.WriteLine("[phone] back: nothing to go back to");
         });
 
-        /// <summary>Answers the pending alert or action sheet with one of its buttons' text.</summary>
+        // Answers the pending alert or action sheet with one of its buttons' text.
         public void Answer(string button) => Do(() =>
         {
             if (_dialogs.Count == 0) throw new InvalidOperationException("no dialog is open");
@@ -100,7 +106,7 @@ namespace TelreRen.Host
             dialog.Answer(chosen);
         });
 
-        /// <summary>The app goes to the background: its pages disappear, then it gets OnSleep.</summary>
+        // To the background: the page disappears, then OnSleep. Back: OnResume, then the page appears.
         public void Sleep() => Do(() =>
         {
             if (_asleep) return;
@@ -109,7 +115,6 @@ namespace TelreRen.Host
             _app.SendSleep();
         });
 
-        /// <summary>The app comes back: it gets OnResume, then its page appears.</summary>
         public void Resume() => Do(() =>
         {
             if (!_asleep) return;
@@ -117,50 +122,39 @@ namespace TelreRen.Host
             _app.SendResume();
         });
 
-        /// <summary>Waits until the text shows on the screen or in the dialog; throws TimeoutException (with the screen) if it does not.</summary>
+        // Waits until the text shows on the screen or in the dialog; else throws TimeoutException with the screen.
         public void WaitFor(string text, TimeSpan? timeout = null)
         {
             var until = DateTime.UtcNow + (timeout ?? TimeSpan.FromSeconds(10));
-            while (true)
-            {
-                var shown = Screen + Dialog;
-                if (shown.Contains(text, StringComparison.OrdinalIgnoreCase)) return;
+            for (string shown; !(shown = Screen + Dialog).Contains(text, StringComparison.OrdinalIgnoreCase); Thread.Sleep(50))
                 if (DateTime.UtcNow > until) throw new TimeoutException($"\"{text}\" did not show. The screen:\n{shown}");
-                Thread.Sleep(50);
-            }
         }
 
-        /// <summary>Runs one typed command: tap N|TEXT, type N TEXT, pick N ITEM, toggle N, tab N, back, sleep, resume, quit.
-        /// While a dialog is open, the line is its answer. Returns false on quit.</summary>
+        // One typed command: tap N|TEXT, type N TEXT, pick N ITEM, toggle N|TEXT, tab N|TEXT, back, sleep, resume, quit.
+        // While a dialog is open, the line is its answer. Returns false on quit.
         public bool Run(string line)
         {
-            line = line?.Trim() ?? "quit";
-            var parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            var parts = (line ?? "quit").Split(' ', 3, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
             var verb = parts.FirstOrDefault()?.ToLowerInvariant() ?? "";
             if (Dialog != null && verb is not ("quit" or "sleep" or "resume")) { Answer(line); return true; }
-            string Rest(int from) => from < parts.Length ? string.Join(' ', parts[from..]) : throw new ArgumentException($"usage: {verb} N{(verb is "type" or "pick" ? " TEXT" : "")}");
-            int? number = parts.Length > 1 && int.TryParse(parts[1], out var n) ? n : null;
+            string Rest(int from) => from < parts.Length ? string.Join(' ', parts[from..]) : throw new ArgumentException($"usage: {verb} N TEXT");
+            object which = parts.Length > 1 && int.TryParse(parts[1], out var n) ? n : parts.Length > 1 ? Rest(1) : null;
             switch (verb)
             {
-                case "tap" when number != null: Tap(number.Value); break;
-                case "tap": Tap(Rest(1)); break;
-                case "type" when number != null: Type(number.Value, Rest(2)); break;
-                case "pick" when number != null: Pick(number.Value, Rest(2)); break;
-                case "toggle" when number != null: Toggle(number.Value); break;
-                case "toggle": Toggle(Rest(1)); break;
-                case "tab" when number != null: Tab(number.Value); break;
-                case "tab": Tab(Rest(1)); break;
+                case "tap" or "toggle" or "tab" when which != null: Act(which, null, verb == "tap" ? c => c.Tap : verb == "toggle" ? c => c.Toggle : c => c.Kind == "tab" ? c.Tap : null); break;
+                case "type" when which is int k: Type(k, Rest(2)); break;
+                case "pick" when which is int k: Pick(k, Rest(2)); break;
                 case "back": Back(); break;
                 case "sleep": Sleep(); break;
                 case "resume": Resume(); break;
                 case "quit": Quit(); return false;
-                case "": Get(() => 0); break;
+                case "": Do(() => { }); break;
                 default: throw new ArgumentException("commands: tap N, type N TEXT, pick N ITEM, toggle N, tab N, back, sleep, resume, quit");
             }
             return true;
         }
 
-        /// <summary>The user closes the app: it goes to sleep, then the host stops (and the server it started).</summary>
+        // The user closes the app: it goes to sleep, then the host stops (and the server it started).
         public void Quit()
         {
             if (_disposed) return;
@@ -186,21 +180,17 @@ namespace TelreRen.Host
             }
         }
 
-        void Act(int number, Func<Control, Action> action) => Do(() => Act(Find(number), action));
-        void Act(int number, Func<Control, Action<string>> action, string text) => Do(() => Act(Find(number), c => action(c) is { } a ? () => a(text) : null));
-        void Act(string text, Func<Control, Action> action) => Do(() => Act(Find(text, c => action(c) != null), action));
-        void Act(string text, Func<Control, Action<string>> action, string value) =>
-            Do(() => Act(Find(text, c => action(c) != null), c => action(c) is { } a ? () => a(value) : null));
-
-        void Act(Control control, Func<Control, Action> action)
+        // which: an element's number or text; action: what the command does with it (Action, or Action<string> given value).
+        void Act(object which, string value, Func<Control, Delegate> action) => Do(() =>
         {
             NoDialog();
-            var run = action(control) ?? throw new ArgumentException($"{control}: that command does not apply to it");
-            if (!control.Disabled) run();   // as on a phone, a disabled element ignores the user
-        }
-
-        Control Find(int number) => _screen.Controls.FirstOrDefault(c => c.Number == number)
-            ?? throw new ArgumentException($"there is no [{number}] on the screen");
+            var control = which is int n
+                ? _screen.Controls.FirstOrDefault(c => c.Number == n) ?? throw new ArgumentException($"there is no [{n}] on the screen")
+                : Find((string)which, c => action(c) != null);
+            var act = action(control) ?? throw new ArgumentException($"{control}: that command does not apply to it");
+            if (control.Disabled) return;   // as on a phone, a disabled element ignores the user
+            if (act is Action<string> withValue) withValue(value); else ((Action)act)();
+        });
 
         Control Find(string text, Func<Control, bool> can)
         {
@@ -215,17 +205,12 @@ namespace TelreRen.Host
             if (_asleep) throw new InvalidOperationException("the app is in the background: resume it first");
         }
 
-        void AddDialog(string text, string[] buttons, Action<string> answer)
-        {
-            lock (_dialogs) _dialogs.Add((text, buttons.Where(b => !string.IsNullOrEmpty(b)).Distinct().ToArray(), answer));
-        }
+        void AddDialog(string text, string[] buttons, Action<string> answer) =>
+            _dialogs.Add((text, buttons.Where(b => !string.IsNullOrEmpty(b)).Distinct().ToArray(), answer));
 
         T Get<T>(Func<T> read)
         {
-            T result = default;
-            Do(() => { });
-            lock (_gate) result = read();
-            return result;
+            lock (_gate) { Do(() => { }); return read(); }
         }
 
         // Runs an action on the main thread (the calling thread, with the main loop as its SynchronizationContext),
@@ -287,31 +272,21 @@ namespace TelreRen.Host
             readonly StringBuilder _line = new(), _lines = new();
             public override Encoding Encoding => inner.Encoding;
             public string Lines { get { lock (_lines) return _lines.ToString(); } }
+            public override void Flush() => inner.Flush();
+            public override void Write(char value) { inner.Write(value); Keep(value.ToString()); }
+            public override void Write(string value) { inner.Write(value); Keep(value ?? ""); }
 
-            public override void Write(char value)
-            {
-                inner.Write(value);
-                Keep(value);
-            }
-
-            public override void Write(string value)
-            {
-                inner.Write(value);
-                foreach (var c in value ?? "") Keep(c);
-            }
-
-            void Keep(char value)
+            void Keep(string text)
             {
                 lock (_lines)
-                {
-                    if (value != '\n') { _line.Append(value); return; }
-                    var line = _line.ToString().TrimEnd('\r');
-                    if (line.StartsWith("[phone]")) _lines.AppendLine(line);
-                    _line.Clear();
-                }
+                    foreach (var c in text)
+                        if (c != '\n') _line.Append(c);
+                        else
+                        {
+                            if (_line.ToString().StartsWith("[phone]")) _lines.AppendLine(_line.ToString().TrimEnd('\r'));
+                            _line.Clear();
+                        }
             }
-
-            public override void Flush() => inner.Flush();
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the phone: the platform services Xamarin.Forms asks a platform for, and the phone's main
-// thread, a queue that the host pumps (await continuations, Device.BeginInvokeOnMainThread and timers come back to it).
+// Stand-in for the phone: the platform services Xamarin.Forms asks a platform for, and the phone's main thread, a
+// queue that the host pumps (await continuations, Device.BeginInvokeOnMainThread and timers come back to it).
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
@@ -10,14 +10,14 @@ using Xamarin.Forms.Internals;
 
 namespace TelreRen.Host
 {
-    // The main thread: work posted here runs when the host pumps, on the thread that is inside a host call.
+    // The main thread: posted work runs when the host pumps, on the thread that is inside a host call.
     sealed class MainLoop : SynchronizationContext
     {
         static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(150);
         readonly ConcurrentQueue<(SendOrPostCallback Run, object State)> _queue = new();
         readonly AutoResetEvent _posted = new(false);
+        readonly List<Timer> _timers = new();
         int _httpInFlight;
-        readonly List<IDisposable> _timers = new();
         bool _closed;
         public Thread Thread { get; set; }
 
@@ -28,17 +28,24 @@ namespace TelreRen.Host
             _posted.Set();
         }
 
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread == Thread) d(state);
-            else { using var done = new ManualResetEventSlim(); Post(_ => { try { d(state); } finally { done.Set(); } }, null); done.Wait(); }
-        }
-
         public override SynchronizationContext CreateCopy() => this;
 
-        public Timer StartTimer(TimerCallback tick, int due, int period)
+        // Runs queued work until there has been none, and no HTTP request in flight, for a quiet period.
+        public void PumpUntilIdle(TimeSpan timeout)
         {
-            lock (_timers) { var timer = new Timer(tick, null, due, period); _timers.Add(timer); return timer; }
+            var clock = Stopwatch.StartNew();
+            var lastWork = TimeSpan.Zero;
+            while (clock.Elapsed < timeout)
+                if (_queue.TryDequeue(out var work)) { work.Run(work.State); lastWork = clock.Elapsed; }
+                else if (Volatile.Read(ref _httpInFlight) > 0) { lastWork = clock.Elapsed; _posted.WaitOne(5); }
+                else if (clock.Elapsed - lastWork >= Quiet) return;
+                else _posted.WaitOne(10);
+        }
+
+        // A timer whose ticks post to the main thread; stopped when the loop closes.
+        public Timer Every(int ms, Action tick)
+        {
+            lock (_timers) { var timer = new Timer(_ => Post(_ => tick(), null), null, ms, ms); _timers.Add(timer); return timer; }
         }
 
         // The app is gone: its later work and timers are dropped.
@@ -47,20 +54,6 @@ namespace TelreRen.Host
             _closed = true;
             lock (_timers) _timers.ForEach(t => t.Dispose());
             _queue.Clear();
-        }
-
-        // Runs queued work until there has been none, and no HTTP request in flight, for a quiet period.
-        public void PumpUntilIdle(TimeSpan timeout)
-        {
-            var clock = Stopwatch.StartNew();
-            var lastWork = TimeSpan.Zero;
-            while (clock.Elapsed < timeout)
-            {
-                if (_queue.TryDequeue(out var work)) { work.Run(work.State); lastWork = clock.Elapsed; }
-                else if (Volatile.Read(ref _httpInFlight) > 0) { lastWork = clock.Elapsed; _posted.WaitOne(5); }
-                else if (clock.Elapsed - lastWork >= Quiet) return;
-                else _posted.WaitOne(10);
-            }
         }
 
         // Counts the app's HTTP requests between start and response (HttpClient's diagnostic events).
@@ -76,19 +69,15 @@ namespace TelreRen.Host
                         else if (e.Key.EndsWith("HttpRequestOut.Stop")) Interlocked.Decrement(ref _httpInFlight);
                     }));
             }));
-            return new Disposer(() => { outer.Dispose(); inner?.Dispose(); });
+            return new Observer<object>(_ => { outer.Dispose(); inner?.Dispose(); });
         }
 
-        sealed class Disposer(Action dispose) : IDisposable
-        {
-            public void Dispose() => dispose();
-        }
-
-        sealed class Observer<T>(Action<T> next) : IObserver<T>
+        sealed class Observer<T>(Action<T> next) : IObserver<T>, IDisposable
         {
             public void OnNext(T value) => next(value);
             public void OnCompleted() { }
             public void OnError(Exception error) { }
+            public void Dispose() => next(default);
         }
     }
 
@@ -104,7 +93,7 @@ namespace TelreRen.Host
         public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
         public Color GetNamedColor(string name) => Color.Default;
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new HttpClient().GetStreamAsync(uri, cancellationToken);
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("no isolated storage on the host");
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
         public void OpenUriAction(Uri uri) => Console.WriteLine($"[phone] open {uri}");
         public void QuitApplication() => Console.WriteLine("[phone] quit the app");
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new(new Size(100, 20));
@@ -112,24 +101,22 @@ namespace TelreRen.Host
         // Android's sizes, in device-independent units.
         public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
         {
-            NamedSize.Micro => 10, NamedSize.Small => 14, NamedSize.Medium => 17, NamedSize.Large => 22,
-            NamedSize.Body => 16, NamedSize.Caption => 12, NamedSize.Header => 96, NamedSize.Title => 24,
-            NamedSize.Subtitle => 16, _ => 14
+            NamedSize.Micro => 10, NamedSize.Medium => 17, NamedSize.Large => 22, NamedSize.Body or NamedSize.Subtitle => 16,
+            NamedSize.Caption => 12, NamedSize.Header => 96, NamedSize.Title => 24, _ => 14
         };
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
-            var ms = (int)interval.TotalMilliseconds;
-            timer = loop.StartTimer(_ => loop.Post(_ => { if (!callback()) timer.Dispose(); }, null), ms, ms);
+            timer = loop.Every((int)interval.TotalMilliseconds, () => { if (!callback()) timer.Dispose(); });
         }
     }
 
-    // Animations jump to their end: each tick, posted to the main thread, moves time on by a second.
+    // Animations jump to their end: each tick moves time on by a second.
     sealed class FastTicker(MainLoop loop) : Ticker
     {
         Timer _timer;
-        protected override void EnableTimer() => _timer ??= loop.StartTimer(_ => loop.Post(_ => { if (_timer != null) SendSignals(1000); }, null), 16, 16);
+        protected override void EnableTimer() => _timer ??= loop.Every(16, () => { if (_timer != null) SendSignals(1000); });
         protected override void DisableTimer() { _timer?.Dispose(); _timer = null; }
     }
 

@@ -14,7 +14,7 @@ namespace TelreRen.Host
     {
         public int Number;
         public string Kind, Text, Near;   // what it is, its own text (or placeholder), and the text shown just before it
-        public bool Disabled, IsTab;
+        public bool Disabled;
         public Action Tap, Toggle;
         public Action<string> Type, Pick;
         public override string ToString() => $"[{Number}] {Kind} {Text}".TrimEnd();
@@ -48,7 +48,7 @@ namespace TelreRen.Host
             foreach (var child in page.LogicalChildren) s.Element(child);
             foreach (var tabs in chain.OfType<TabbedPage>())
                 s.Line("tabs: " + string.Join("  ", tabs.Children.Select(c =>
-                    $"[{s.Add(new Control { Kind = "tab", Text = c.Title, IsTab = true, Tap = () => tabs.CurrentPage = c })}] {c.Title}{(c == tabs.CurrentPage ? " (current)" : "")}")));
+                    $"{s.Num("tab", c.Title, true, () => tabs.CurrentPage = c)} {c.Title}{(c == tabs.CurrentPage ? " (current)" : "")}")));
             s.Text = s._out.ToString();
             return s;
         }
@@ -60,6 +60,10 @@ namespace TelreRen.Host
             Controls.Add(c);
             return c.Number;
         }
+
+        // Adds a numbered control; returns "[N]".
+        string Num(string kind, string text, bool enabled, Action tap = null, Action toggle = null, Action<string> type = null, Action<string> pick = null) =>
+            $"[{Add(new Control { Kind = kind, Text = text, Disabled = !enabled, Tap = tap, Toggle = toggle, Type = type, Pick = pick })}]";
 
         void Line(string text)
         {
@@ -81,11 +85,11 @@ namespace TelreRen.Host
             var (outer, indent) = (_out, _indent);
             (_out, _indent) = (new StringBuilder(), "");
             content();
-            var lines = _out.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            var lines = _out.ToString().Split('\n').Select(l => l.TrimEnd()).Where(l => l.Length > 0).ToList();
             (_out, _indent) = (outer, indent);
-            if (control != null) control.Text = Regex.Replace(string.Join(" ", lines), @"\[\d+\] ", "");
-            if (lines.Length <= 1) Line($"{head} {lines.FirstOrDefault()}".TrimEnd());
-            else { Line(head); foreach (var l in lines) Line("    " + l); }
+            if (control != null) control.Text = Regex.Replace(string.Join(" ", lines.Select(l => l.Trim())), @"\[\d+\] ", "");
+            Line($"{head} {lines.FirstOrDefault()}".TrimEnd());
+            foreach (var l in lines.Skip(1)) Line(new string(' ', Math.Min(head.Length + 1, 4)) + l);
         }
 
         void Element(Element e)
@@ -102,30 +106,25 @@ namespace TelreRen.Host
             switch (e)
             {
                 case Label label: DrawLabel(label); break;
-                case Button b:
-                    Line($"[{Add(new Control { Kind = "button", Text = b.Text, Disabled = !b.IsEnabled, Tap = b.SendClicked })}] button: {b.Text}{Off(b)}");
-                    break;
-                case ImageButton ib:
-                    Line($"[{Add(new Control { Kind = "image button", Text = Source(ib.Source), Disabled = !ib.IsEnabled, Tap = ib.SendClicked })}] image button: {Source(ib.Source)}{Off(ib)}");
-                    break;
+                case Button b: Line($"{Num("button", b.Text, b.IsEnabled, b.SendClicked)} button: {b.Text}{Off(b)}"); break;
+                case ImageButton ib: Line($"{Num("image button", Source(ib.Source), ib.IsEnabled, ib.SendClicked)} image button: {Source(ib.Source)}{Off(ib)}"); break;
                 case InputView input: DrawInput(input); break;
-                case Switch sw:
-                    Line($"[{Add(new Control { Kind = "switch", Disabled = !sw.IsEnabled, Toggle = () => sw.IsToggled = !sw.IsToggled })}] switch: {(sw.IsToggled ? "on" : "off")}{Off(sw)}");
-                    break;
-                case CheckBox cb:
-                    Line($"[{Add(new Control { Kind = "checkbox", Disabled = !cb.IsEnabled, Toggle = () => cb.IsChecked = !cb.IsChecked })}] checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}{Off(cb)}");
-                    break;
+                case Switch sw: Line($"{Num("switch", null, sw.IsEnabled, toggle: () => sw.IsToggled = !sw.IsToggled)} switch: {(sw.IsToggled ? "on" : "off")}{Off(sw)}"); break;
+                case CheckBox cb: Line($"{Num("checkbox", null, cb.IsEnabled, toggle: () => cb.IsChecked = !cb.IsChecked)} checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}{Off(cb)}"); break;
                 case Picker p:
                     var items = p.Items.ToList();
-                    var pick = Add(new Control { Kind = "picker", Text = p.Title, Disabled = !p.IsEnabled, Pick = item => p.SelectedIndex = items.IndexOf(Match(items, item, x => x)) });
-                    Line($"[{pick}] picker{(string.IsNullOrEmpty(p.Title) ? "" : $" ({p.Title})")}: {(p.SelectedIndex >= 0 && p.SelectedIndex < items.Count ? items[p.SelectedIndex] : "")}{Off(p)}  options: {string.Join(" | ", items)}");
+                    Line($"{Num("picker", p.Title, p.IsEnabled, pick: item => p.SelectedIndex = items.IndexOf(Match(items, item, x => x)))} picker{Paren(p.Title)}: " +
+                         $"{(p.SelectedIndex >= 0 && p.SelectedIndex < items.Count ? items[p.SelectedIndex] : "")}{Off(p)}  options: {string.Join(" | ", items)}");
                     break;
                 case DatePicker d:
-                    Line($"[{Add(new Control { Kind = "date", Disabled = !d.IsEnabled, Type = text => d.Date = DateTime.Parse(text, CultureInfo.InvariantCulture) })}] date: {d.Date.ToString(d.Format ?? "d")}{Off(d)}");
+                    Line($"{Num("date", null, d.IsEnabled, type: text => d.Date = DateTime.Parse(text, CultureInfo.InvariantCulture))} date: {d.Date.ToString(d.Format ?? "d")}{Off(d)}");
                     break;
                 case ActivityIndicator { IsRunning: true }: Line("(loading...)"); break;
+                case Image image when image.Parent is View parent && parent.GestureRecognizers.Count + image.GestureRecognizers.Count > 0:
+                    Line($"image {Source(image.Source)}".TrimEnd());   // only a tappable image says what it shows
+                    break;
                 case WebView w:
-                    Say(w.Source switch { UrlWebViewSource u => $"web page: {u.Url}", HtmlWebViewSource h => WebUtility(h.Html), _ => null });
+                    Say(w.Source switch { UrlWebViewSource u => $"web page: {u.Url}", HtmlWebViewSource h => Html(h.Html), _ => null });
                     break;
                 case ListView lv: DrawList(lv); break;
                 case ItemsView iv: DrawItems(iv); break;
@@ -143,14 +142,14 @@ namespace TelreRen.Host
                 foreach (var span in formatted.Spans)
                 {
                     var taps = span.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
-                    if (taps.Count > 0) shown.Append($"[{Add(new Control { Kind = "link", Text = span.Text, Disabled = !l.IsEnabled, Tap = () => taps.ForEach(t => t.SendTapped(l)) })}] ");
+                    if (taps.Count > 0) shown.Append(Num("link", span.Text, l.IsEnabled, () => taps.ForEach(t => t.SendTapped(l))) + " ");
                     shown.Append(span.Text);
                 }
             else shown.Append(l.Text);
             var text = shown.ToString();
             var labelTaps = l.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
             if (labelTaps.Count > 0 && !string.IsNullOrWhiteSpace(text))
-                text = $"[{Add(new Control { Kind = "tap", Text = text, Disabled = !l.IsEnabled, Tap = () => labelTaps.ForEach(t => t.SendTapped(l)) })}] tap: {text}";
+                text = $"{Num("tap", text, l.IsEnabled, () => labelTaps.ForEach(t => t.SendTapped(l)))} tap: {text}";
             Say(text);
         }
 
@@ -164,22 +163,19 @@ namespace TelreRen.Host
             };
             var text = input.Text ?? "";
             if (input is Entry { IsPassword: true }) text = new string('*', text.Length);
-            var n = Add(new Control
+            var n = Num(kind, placeholder, input.IsEnabled, type: value =>
             {
-                Kind = kind, Text = placeholder, Disabled = !input.IsEnabled || input.IsReadOnly, Type = value =>
-                {
-                    input.Text = input.MaxLength >= 0 && value.Length > input.MaxLength ? value[..input.MaxLength] : value;
-                    switch (input) { case Entry en: en.SendCompleted(); break; case Editor ed: ed.SendCompleted(); break; case SearchBar sb: sb.OnSearchButtonPressed(); break; }
-                }
+                input.Text = input.MaxLength >= 0 && value.Length > input.MaxLength ? value[..input.MaxLength] : value;
+                switch (input) { case Entry en: en.SendCompleted(); break; case Editor ed: ed.SendCompleted(); break; case SearchBar sb: sb.OnSearchButtonPressed(); break; }
             });
-            Line($"[{n}] {kind}{(string.IsNullOrEmpty(placeholder) ? "" : $" ({placeholder})")}: {text}{Off(input)}{(input.IsReadOnly ? " (read-only)" : "")}");
+            Line($"{n} {kind}{Paren(placeholder)}: {text}{Off(input)}");
         }
 
         // A list's rows, each tappable; "pick" on the list taps the row that shows the item's text.
         void DrawList(ListView lv)
         {
             var rows = new List<Control>();
-            Line($"[{Add(new Control { Kind = "list", Text = "list", Disabled = !lv.IsEnabled, Pick = item => Match(rows, item, r => r.Text).Tap() })}] list:");
+            Line(Num("list", "list", lv.IsEnabled, pick: item => Match(rows, item, r => r.Text).Tap()) + " list:");
             _indent += "  ";
             if (lv.HeaderElement != null) Element(lv.HeaderElement);
             var appeared = Appeared.GetOrCreateValue(lv);
@@ -195,8 +191,7 @@ namespace TelreRen.Host
                 for (var g = 0; g < templated.Count; g++)
                 {
                     var group = ((ITemplatedItemsList<Cell>)templated).GetGroup(g);
-                    var header = group.HeaderContent;
-                    Line("-- " + (header is TextCell tc ? tc.Text : header?.BindingContext?.ToString()) + " --");
+                    if (group.HeaderContent is { } header) Block("--", null, () => DrawCell(header));
                     for (var i = 0; i < group.Count; i++) { var (gi, ii, cell) = (g, i, group[i]); Row(cell, () => lv.NotifyRowTapped(gi, ii, cell)); }
                 }
             else
@@ -221,13 +216,7 @@ namespace TelreRen.Host
         {
             switch (cell)
             {
-                case SwitchCell sc:
-                    Line($"[{Add(new Control { Kind = "switch", Text = sc.Text, Disabled = !sc.IsEnabled, Toggle = () => sc.On = !sc.On })}] switch {sc.Text}: {(sc.On ? "on" : "off")}");
-                    break;
-                case EntryCell ec:
-                    var n = Add(new Control { Kind = "entry", Text = ec.Placeholder ?? ec.Label, Near = ec.Label, Disabled = !ec.IsEnabled, Type = v => { ec.Text = v; ec.SendCompleted(); } });
-                    Line($"[{n}] entry {ec.Label}{(string.IsNullOrEmpty(ec.Placeholder) ? "" : $" ({ec.Placeholder})")}: {ec.Text}");
-                    break;
+                case SwitchCell sc: Line($"{Num("switch", sc.Text, sc.IsEnabled, toggle: () => sc.On = !sc.On)} switch {sc.Text}: {(sc.On ? "on" : "off")}"); break;
                 case TextCell tc: Say(string.IsNullOrEmpty(tc.Detail) ? tc.Text : $"{tc.Text} - {tc.Detail}"); break;
                 case ViewCell vc when vc.View != null: Element(vc.View); break;
             }
@@ -236,60 +225,38 @@ namespace TelreRen.Host
         }
 
         string DrawMenuItem(MenuItem m, string text) =>
-            $"[{Add(new Control { Kind = "menu item", Text = text, Disabled = !m.IsEnabled, Tap = ((IMenuItemController)m).Activate })}] {text}{(m.IsEnabled ? "" : " (disabled)")}";
+            $"{Num("menu item", text, m.IsEnabled, ((IMenuItemController)m).Activate)} {text}{(m.IsEnabled ? "" : " (disabled)")}";
 
         // CollectionView and CarouselView: the item template filled from each item; selectable items are numbered.
         void DrawItems(ItemsView iv)
         {
-            var items = iv.ItemsSource?.Cast<object>().ToList() ?? new();
-            var selectable = iv as SelectableItemsView;
-            if (selectable?.SelectionMode == SelectionMode.None) selectable = null;
+            var selectable = iv is SelectableItemsView { SelectionMode: not SelectionMode.None } sv ? sv : null;
             var rows = new List<Control>();
             var indent = _indent;
             if (selectable != null)
             {
-                Line($"[{Add(new Control { Kind = "list", Text = "list", Disabled = !iv.IsEnabled, Pick = item => Match(rows, item, r => r.Text).Tap() })}] list:");
+                Line(Num("list", "list", iv.IsEnabled, pick: item => Match(rows, item, r => r.Text).Tap()) + " list:");
                 _indent += "  ";
             }
-            if (items.Count == 0)
-            {
-                if (iv.EmptyView is View empty) Element(empty);
-                else Say(iv.EmptyView?.ToString());
-            }
-            var old = ItemViews.GetOrCreateValue(iv);
+            var old = ItemViews.TryGetValue(iv, out var cached) ? cached : new();
             var views = new Dictionary<object, View>(ReferenceEqualityComparer.Instance);
-            var grouped = iv is GroupableItemsView { IsGrouped: true } gv ? gv : null;
-            void Item(object item, DataTemplate template, string marker)
+            foreach (var item in iv.ItemsSource ?? Array.Empty<object>())
             {
                 if (!old.TryGetValue(item, out var view))
                 {
-                    if (template is DataTemplateSelector selector) template = selector.SelectTemplate(item, iv);
+                    var template = iv.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, iv) : iv.ItemTemplate;
                     view = template?.CreateContent() as View ?? new Label { Text = item?.ToString() };
                     view.BindingContext = item;
                     view.Parent = iv;
                 }
                 views[item] = view;
-                if (selectable == null) { Block(marker, null, () => Element(view)); return; }
-                var row = new Control { Kind = "item", Disabled = !iv.IsEnabled, Tap = () => Select(selectable, item) };
+                if (selectable == null) { Block("-", null, () => Element(view)); continue; }
+                var row = new Control { Kind = "item", Disabled = !iv.IsEnabled, Tap = () => selectable.SelectedItem = item };
                 rows.Add(row);
                 Block("item:", row, () => Element(view));
             }
-            var current = (iv as CarouselView)?.CurrentItem;
-            foreach (var item in items)
-            {
-                if (grouped == null) { Item(item, iv.ItemTemplate, item == current ? "*" : "-"); continue; }
-                if (grouped.GroupHeaderTemplate != null) Item(item, grouped.GroupHeaderTemplate, "--");
-                foreach (var child in item as System.Collections.IEnumerable ?? Array.Empty<object>()) Item(child, iv.ItemTemplate, "-");
-            }
-            old.Clear();
-            foreach (var pair in views) old[pair.Key] = pair.Value;
+            ItemViews.AddOrUpdate(iv, views);
             _indent = indent;
-        }
-
-        static void Select(SelectableItemsView view, object item)
-        {
-            if (view.SelectionMode == SelectionMode.Single) view.SelectedItem = item;
-            else if (!view.SelectedItems.Remove(item)) view.SelectedItems.Add(item);
         }
 
         // The item whose text is the given text, else the first that contains it.
@@ -299,16 +266,15 @@ namespace TelreRen.Host
             ?? throw new ArgumentException($"nothing shows \"{text}\" here");
 
         static string Off(VisualElement v) => v.IsEnabled ? "" : " (disabled)";
+        static string Paren(string text) => string.IsNullOrEmpty(text) ? "" : $" ({text})";
 
         static string Source(ImageSource source) => source switch
         {
             FileImageSource f => f.File,
             UriImageSource u => u.Uri?.ToString(),
-            null => "",
-            _ => "image"
+            _ => ""
         };
 
-        static string WebUtility(string html) => html == null ? null :
-            System.Net.WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html, @"<(br|/p|/div|/h\d|/li)\s*/?>", "\n", RegexOptions.IgnoreCase), "<[^>]+>", "")).Trim();
+        static string Html(string html) => html == null ? null : System.Net.WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", " ")).Trim();
     }
 }
