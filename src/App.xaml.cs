@@ -137,6 +137,10 @@ namespace TelreRen
             {
                 CheckAppVersion();   
             }
+            else if (AppStatus == ApplicationStatus.AppMaintenanceInProgress)
+            {
+                BlockApplication();
+            }
         }
 
         /// <summary>

@@ -88,6 +88,10 @@ namespace TelreRen.Controls
                 Children.Add(tab, column++, 0);
             }
 
+            // With nothing selected yet, the item already marked by SelectionIndicator becomes ItemSelected.
+            if (ItemSelected == null && !string.IsNullOrEmpty(SelectionIndicator))
+                ItemSelected = ItemsSource.Cast<object>().FirstOrDefault(i => i.GetType().GetProperty(SelectionIndicator)?.GetValue(i) is true);
+
             UpdateSelectionIndicator();
         }
 

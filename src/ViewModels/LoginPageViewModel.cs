@@ -364,9 +364,9 @@ namespace TelreRen.ViewModels
 
         public override void OnAppearing()
         {
-            // Auto sign-in is attempted only when AppStatus holds its default value, the user did
-            // not come from a settings logout, and a session is recorded.
-            if (App.AppStatus == default && !LogoutFromSetting && _settings.IsLoggedIn)
+            // The sensor check (and auto sign-in) runs only when AppStatus holds its default value
+            // and the user did not come from a settings logout.
+            if (App.AppStatus == default && !LogoutFromSetting)
             {
                 ValidateFingerPrintCommand.Execute();
             }

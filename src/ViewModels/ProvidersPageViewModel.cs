@@ -106,10 +106,11 @@ namespace TelreRen.ViewModels
         public DelegateCommand ClearAllCommand => new DelegateCommand(async () =>
         {
             _analyticsService.LogEvent("provider_reset");
-            // Only the filters are reset. The remembered last-searched codes are kept, so a later
-            // UpdateFilter may skip calls whose inputs match what was last fetched.
+            // The filters are reset and then reloaded for the default network. The remembered
+            // last-searched codes are kept, so UpdateFilter skips calls whose inputs match.
             SearchProvider = new SearchProvider();
             GetItemOptions();
+            await UpdateFilter();
         });
 
         public DelegateCommand UpdateFilterDataCommand => new DelegateCommand(async () =>
@@ -172,7 +173,7 @@ namespace TelreRen.ViewModels
 
         public DelegateCommand SearchCommand => new DelegateCommand(async () =>
         {
-            _analyticsService.LogEvent("provider_share" , new Dictionary<string, string>
+            _analyticsService.LogEvent("providers_search" , new Dictionary<string, string>
             {
                 { "category", $"{SearchProvider.CategoryGroupData?.Name ?? string.Empty}" },
                 { "specialty", $"{SearchProvider.SpecialtyData?.Name ?? string.Empty}" },

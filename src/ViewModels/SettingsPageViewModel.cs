@@ -20,8 +20,6 @@ namespace TelreRen.ViewModels
         private IResourceManagerHelper _resourceManagerHelper;
         private ISessionService _sessionService;
 
-        private bool _isTouchIdEnabled = true;
-
         private ISettings _settings;
 
         public SettingsPageViewModel(INavigationService navigationService,
@@ -98,9 +96,9 @@ namespace TelreRen.ViewModels
             _sessionService.OnSessionExpired -= HandleSessionExpired;
             var parameters = new NavigationParameters();
             parameters.Add("LogoutFromSetting", true);
-            // Cleared before navigating so the login page already sees the logged-out state along
-            // with the "LogoutFromSetting" flag.
-            _settings.IsLoggedIn = false;
+            // Cleared before navigating (with the token, so the session's calls stop) so the login
+            // page already sees the logged-out state along with the "LogoutFromSetting" flag.
+            _settings.Logout();
             // The absolute URI resets the navigation stack, so back navigation cannot return to
             // settings.
             await _navigationService.NavigateAsync("/NavigationPage/LoginPage", parameters);

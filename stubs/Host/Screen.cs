@@ -181,6 +181,9 @@ namespace TelreRen.Host
             var appeared = Appeared.GetOrCreateValue(lv);
             void Row(Cell cell, Action tap)
             {
+                // A tap on the row lands on the view that fills the cell: its tap gestures, where it has any, take it.
+                var taps = (cell as ViewCell)?.View?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
+                if (taps?.Count > 0) tap = () => taps.ForEach(t => t.SendTapped(((ViewCell)cell).View));
                 var row = new Control { Kind = "row", Disabled = !lv.IsEnabled || !cell.IsEnabled, Tap = tap };
                 rows.Add(row);
                 Block("row:", row, () => DrawCell(cell));

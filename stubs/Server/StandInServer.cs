@@ -145,7 +145,7 @@ public static class StandInServer
         {
             var u = U(c); var k = s.ContractOf(u.MemberNumber);
             var cards = k.Members.OrderBy(m => m.MemberNumber != u.MemberNumber).Select(m => Card(k, m, true)).ToList();
-            cards.Add(new { MemberNumber = "back", k.ContractNumber, Base64CardImage = CardImage });
+            cards.Add(new { MemberNumber = "back", k.ContractNumber, Base64CardImage = BackImage });
             return Results.Json(cards);
         });
 

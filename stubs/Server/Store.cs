@@ -114,8 +114,11 @@ public class Store
     // --- documents ---
 
     static string _card;
-    // A blank placeholder card image (pale blue 172x108 PNG), shared by all cards.
+    // A blank placeholder card image (pale blue 172x108 PNG), the front of all cards.
     public static string CardImage => _card ??= Convert.ToBase64String(Png(172, 108, [0xDC, 0xE8, 0xF5]));
+    static string _back;
+    // The back of all cards (pale grey).
+    public static string BackImage => _back ??= Convert.ToBase64String(Png(172, 108, [0xEE, 0xEE, 0xEE]));
 
     static byte[] Png(int w, int h, byte[] rgb)
     {
