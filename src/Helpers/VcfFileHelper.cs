@@ -22,10 +22,10 @@ namespace TelreRen.Helpers
         private const string TitlePrefix = "TITLE:";
         private const string PhonePrefix = "TEL;type=WORK;type=VOICE;type=pref:";
         /// <summary>
-        /// The two leading semicolons leave the post office box and extended address components
-        /// empty.
+        /// The leading semicolon leaves the post office box empty; the second address line goes in
+        /// the extended address component, before the street.
         /// </summary>
-        private const string AddressPrefix = "ADR;type=WORK;type=pref:;;";
+        private const string AddressPrefix = "ADR;type=WORK;type=pref:;";
 
         public static string CreateFile(string firstName, string lastName, string title, string formattedName, string organizationName, string telephone, string firstAddressLine = "", string secondAddressLine = "", string city = "", string state = "", string zipCode = "")
         {
@@ -37,7 +37,7 @@ namespace TelreRen.Helpers
             vCardBuilder.Append(TitlePrefix + title + NewLine);
             vCardBuilder.Append(OrganizationName + organizationName + Separator + NewLine);
             vCardBuilder.Append(PhonePrefix + telephone + NewLine);
-            vCardBuilder.Append(AddressPrefix + firstAddressLine + Separator + secondAddressLine + Separator + city + Separator + state + Separator + zipCode + Separator + NewLine);
+            vCardBuilder.Append(AddressPrefix + secondAddressLine + Separator + firstAddressLine + Separator + city + Separator + state + Separator + zipCode + Separator + NewLine);
             vCardBuilder.Append(Footer);
 
             // The file name is the formatted name, so two contacts with the same name overwrite

@@ -319,6 +319,8 @@ namespace TelreRen.Styles
                                                      }
                                                  }
                                              },
+                                             // Going back to Normal drops the Disabled background.
+                                             new VisualState { Name = "Normal" },
                                          }
                                      }
                                  }

@@ -70,13 +70,15 @@ namespace TelreRen.ViewModels
             }
             catch (IOException ex)
             {
-                // Any failure here, including a failed download or bad Base64, is only sent to
-                // crash reporting. The member sees nothing.
+                // Any failure here, including a failed download or bad Base64, is sent to crash
+                // reporting and the member is told.
                 Crashes.TrackError(ex);
+                await _userDialogs.AlertAsync(GeneralMessagesResource.ErrorOcurredMessage, GeneralMessagesResource.ErrorOcurred);
             }
             catch (Exception ex)
             {
                 Crashes.TrackError(ex);
+                await _userDialogs.AlertAsync(GeneralMessagesResource.ErrorOcurredMessage, GeneralMessagesResource.ErrorOcurred);
             }
         });
         #endregion
@@ -109,8 +111,7 @@ namespace TelreRen.ViewModels
             if (response.SuccessResult)
                 if (!string.IsNullOrEmpty(response.Result?.CoverageCertificationBase64Pdf))
                 {
-                    // This saves with a ".jpg" extension, while the other two paths use ".pdf".
-                    var save = _fileService?.DownloadAndSaveFromByte(Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf), $"{GeneralMessagesResource.CoverageShare} {name}", ".jpg");
+                    var save = _fileService?.DownloadAndSaveFromByte(Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf), $"{GeneralMessagesResource.CoverageShare} {name}", ".pdf");
                     path = save;
                     if (DeviceInfo.Platform == DevicePlatform.Android)
                         Source = "file:///android_asset/pdfjs/web/viewer.html?file=" + WebUtility.UrlEncode(path);

@@ -75,8 +75,9 @@ namespace TelreRen.ViewModels
                         if (isGoogleMap)
                         {
                             // The query puts the name in parentheses after the coordinates so it
-                            // labels the pin, e.g. "?q=10.5,-66.9(Central)".
-                            await Launcher.OpenAsync ($"comgooglemaps://?q={Hospital.Latitude},{Hospital.Longitude}({Hospital.Name})");
+                            // labels the pin, e.g. "?q=10.5,-66.9(Central)": the coordinates are
+                            // written with a dot whatever the culture, and the name is escaped.
+                            await Launcher.OpenAsync (System.FormattableString.Invariant ($"comgooglemaps://?q={Hospital.Latitude},{Hospital.Longitude}({System.Uri.EscapeDataString (Hospital.Name)})"));
                         }
                         else
                         {

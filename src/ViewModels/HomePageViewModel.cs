@@ -773,17 +773,16 @@ namespace TelreRen.ViewModels
             {
                 if (!string.IsNullOrEmpty(response.Result?.CoverageCertificationBase64Pdf))
                 {
-                    // The predicate is always true, so this takes the first card. First throws
-                    // when MemberCardList is empty, and NullReferenceException is raised if it is
-                    // still null. Nothing here catches either.
-                    var cards = MemberCardList.Where(x => x.Name == x.Name).First();
+                    // The predicate is always true, so this takes the first card, or null when
+                    // the cards have not loaded or there are none: the member name is then left out.
+                    var cards = MemberCardList?.Where(x => x.Name == x.Name).FirstOrDefault();
                     var fileResult = _fileService?.DownloadAndSaveFromByte(
                                               Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf),
-                                              $"{AppResources.CoverageShare} {cards.Name}",
+                                              $"{AppResources.CoverageShare} {cards?.Name}",
                                               ".pdf");
 
                     FileName.File = fileResult;
-                    FileName.Name = cards.Name;
+                    FileName.Name = cards?.Name;
 
                     // An empty path from the file service is treated as a bad Base64 payload,
                     // though the same result also occurs when _fileService is null.

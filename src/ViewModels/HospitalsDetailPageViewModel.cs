@@ -180,7 +180,7 @@ namespace TelreRen.ViewModels
         {
             if(await Launcher.CanOpenAsync("comgooglemaps://"))
             {
-                await Launcher.OpenAsync(String.Format("{0}?q={1},{2}({3})", "comgooglemaps://", this.HospitalLocation.Latitude, this.HospitalLocation.Longitude, Hospital.Name));
+                await Launcher.OpenAsync(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}?q={1},{2}({3})", "comgooglemaps://", this.HospitalLocation.Latitude, this.HospitalLocation.Longitude, Uri.EscapeDataString(Hospital.Name)));
             }
             else
             {

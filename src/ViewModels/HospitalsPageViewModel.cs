@@ -245,11 +245,11 @@ namespace TelreRen.ViewModels
             if (response.SuccessResult && response.Result != null)
             {
                 DataGrouped = HospitalsExtension.Group(response.Result);
+                ShowHostelsErrors = false;
             }
             else
             {
-                // The error flag is set only on failure; a successful call with a null result
-                // leaves it unchanged.
+                // The error flag is set on failure; a successful call with a null result clears it.
                 ShowHostelsErrors = !response.SuccessResult;
             }
         });

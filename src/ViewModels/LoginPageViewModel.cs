@@ -382,9 +382,9 @@ namespace TelreRen.ViewModels
             base.Initialize(parameters);
             if (parameters.ContainsKey("LogoutFromSetting"))
             {
-                // Acts only when the stored session is already marked as signed out; the flag is
-                // set again and the cache cleared.
-                if (!_settings.IsLoggedIn)
+                // The stored session is marked as signed out and the cache cleared, whatever the
+                // state the caller left it in.
+                if (parameters.GetValue<bool>("LogoutFromSetting"))
                 {
                     LogoutFromSetting = parameters.GetValue<bool>("LogoutFromSetting");
                     _settings.IsLoggedIn = false;

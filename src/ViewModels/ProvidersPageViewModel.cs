@@ -125,10 +125,10 @@ namespace TelreRen.ViewModels
             // inline within the constructor.
             await Task.Yield();
             // Order matters. Categories depend on the network type, and towns and specialties
-            // depend on the choices made before them.
+            // depend on the choices made before them, so towns are queried last.
             await GetCategories();
-            await GetCities();
             await GetSpecialty();
+            await GetCities();
         }
 
         private void GetItemOptions()
@@ -373,6 +373,12 @@ namespace TelreRen.ViewModels
                 // this, one option title that contains another could match twice.
                 if (title.Contains(itemoption.Title))
                 {
+                    // Picking the value already in effect changes nothing, so the options after it
+                    // keep their lists and values.
+                    if (Equals(itemoption.Value, data))
+                    {
+                        return;
+                    }
                     itemoption.Value = data;
 
                     switch (itemoption.Description)

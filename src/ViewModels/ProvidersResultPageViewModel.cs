@@ -129,21 +129,21 @@ namespace TelreRen.ViewModels
         #region LoadMoreCommand
         public DelegateCommand LoadMoreCommand => new DelegateCommand (async () =>
         {
-            // The check uses <= against TotalPages. For example, with TotalPages = 3 and
-            // actualPage = 3, one more request is still made, for page 4.
-            if (actualPage <= ProvidersResponse.TotalPages)
+            // No request is made once the last page is shown. For example, with TotalPages = 3
+            // and actualPage = 3, nothing more is asked for.
+            if (actualPage < ProvidersResponse.TotalPages)
             {
-                // Page is incremented before the request and is not rolled back on failure or on
-                // an empty page, so the next scroll asks for the page after that.
+                // Page is incremented before the request and rolled back on failure, so the next
+                // scroll asks for the same page again. An empty page is not rolled back.
                 SearchProvider.Page = SearchProvider.Page + 1;
 
             var result = await RunSafe(_providerDirectoryService.GetGeneralInfo(SearchProvider), showLoading: false);
 
                 if (result.SuccessResult)
                 {
-                    // The request can return successfully with a null ListProviders, in which case
-                    // .Count throws.
-                    if (result.Result?.ListProviders.Count > 0)
+                    // The request can return successfully with a null ListProviders, which adds
+                    // nothing.
+                    if (result.Result?.ListProviders?.Count > 0)
                     {
                         foreach (var item in result.Result.ListProviders)
                         {
@@ -156,6 +156,7 @@ namespace TelreRen.ViewModels
                 }
                 else
                 {
+                    SearchProvider.Page = SearchProvider.Page - 1;
                     if (result.Errors?.Count() > 0)
                     {
                         await _userDialogs.AlertAsync(result.Errors.First(), GeneralMessagesResource.Providers);

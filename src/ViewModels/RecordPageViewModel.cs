@@ -27,7 +27,7 @@ namespace TelreRen.ViewModels
             new ItemOption(GeneralMessagesResource.PharmacyClaimType, "3"),
         };
         private ISettings _settings;
-        private bool _isSearchEnabled;
+        private bool _isSearchEnabled = true;
 
         public RecordSearch RecordSearch
         {
@@ -115,10 +115,9 @@ namespace TelreRen.ViewModels
             {
                 Members = new ObservableCollection<IGeneralItem>(membersResponse.Result);
                 IGeneralItem firstMember = Members.FirstOrDefault();
-                // Selection is always moved to the first member on each reload, even when an
-                // earlier pick is kept in MemberSelected, so the list highlight and the search
-                // member can disagree.
-                firstMember.IsSelected = true;
+                // The member kept in MemberSelected stays highlighted on each reload; the first
+                // member is highlighted when there is none yet.
+                (Members.FirstOrDefault(item => item.Code == RecordSearch.MemberSelected?.Code) ?? firstMember).IsSelected = true;
                 // Keeps a member already chosen on the selection page, since OnAppearing reruns
                 // this load after returning; the cast assumes the service returns MemberCard
                 // items.
@@ -193,7 +192,7 @@ namespace TelreRen.ViewModels
         {
             param.IsSelected = !param.IsSelected;
             // Search stays enabled only while at least one claim type is selected; IsSearchEnabled
-            // starts false even though medical starts selected, until a toggle occurs.
+            // starts true, as medical starts selected.
             IsSearchEnabled = ItemOptions?.Count(pro => pro.IsSelected) > 0;
 
         });

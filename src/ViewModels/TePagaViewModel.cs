@@ -203,18 +203,17 @@ namespace TelreRen.ViewModels
         #region TePagaViewModel Methods
         /// <summary>
         /// Fetches transactions and rewrites each item's date, description and amount into display
-        /// strings. A null list sets NoData and stops; any exception shows the transaction error
-        /// popup.
+        /// strings. A null or empty list sets NoData and stops; any exception shows the transaction
+        /// error popup.
         /// </summary>
         public async Task GetTransactions()
         {
             try
             {
                 transaction = await RunSafe(_tePagaService.GetTransactions(), true, "");
-                // A null list leaves IsData false and NoData true, so the view shows the empty
-                // state. An empty list skips this, and because the loop never runs, IsData also
-                // stays unchanged.
-                if (transaction.Data.Transactions == null)
+                // A null or empty list leaves IsData false and NoData true, so the view shows the
+                // empty state.
+                if (transaction.Data.Transactions == null || transaction.Data.Transactions.Count == 0)
                 {
                     IsData = false;
                     NoData = true;
@@ -229,10 +228,9 @@ namespace TelreRen.ViewModels
                 foreach (var item in transaction.Data.Transactions)
                 {
                     item.IsOneOrTheLastLine = item == lastElement ? true : false;
-                    // Keeps the first 10 characters of the date's default string, such as
-                    // "03/07/2024" from "03/07/2024 14:05:00". A shorter string throws, and the
-                    // general catch handles it.
-                    item.TrxtDataResponse = item.TrxDate.ToString().Substring(0, 10);
+                    // The date alone, month first with leading zeros, such as "03/07/2024", in the
+                    // same format as the Today and Yesterday dates below.
+                    item.TrxtDataResponse = item.TrxDate.ToString("MM/dd/yyyy");
                     var splitString = new string[] { "<<", "  ", "     ", "   " };
                     // The description is cut at the first "<<" or run of spaces, and only the
                     // leading piece is kept. An empty or separator-only description gives an empty
@@ -257,8 +255,7 @@ namespace TelreRen.ViewModels
                     }
 
                     // "MM/dd/yyy" writes a four-digit year for current dates, so this matches the
-                    // 10-character date above only when the device culture formats TrxDate as
-                    // month/day/year.
+                    // date above.
                     var currentDate = DateTime.Today.ToString("MM/dd/yyy");
                     var yestarday = DateTime.Today.AddDays(-1).ToString("MM/dd/yyy");
                     // Both labels are compared against the already-cut date. Once an item is
@@ -277,6 +274,7 @@ namespace TelreRen.ViewModels
                     // only the first pass raises a change.
                     Transactions = transaction;
                     IsData = true;
+                    NoData = false;
                     // CountTePaga grows once per transaction on every load, but the preference is
                     // written only when the count reaches exactly 1, i.e. on the first item ever
                     // processed by this instance.
@@ -403,10 +401,17 @@ namespace TelreRen.ViewModels
                 To = new List<string> { _resourceManagerHelper.GetValue("EmailIssueTePagaTo") }
             };
             // Xamarin.Essentials throws FeatureNotSupportedException when no email client is
-            // available. Nothing here catches it, so the analytics event is logged only after the
+            // available; the user is told so. The analytics event is logged only after the
             // composer opens successfully.
-            await Email.ComposeAsync(message);
-            _analyticsService.LogEvent("accessTepaUnavalilabe_email");
+            try
+            {
+                await Email.ComposeAsync(message);
+                _analyticsService.LogEvent("accessTepaUnavalilabe_email");
+            }
+            catch (FeatureNotSupportedException)
+            {
+                await _userDialogs.AlertAsync(GeneralMessagesResource.UnableToSendEmail, "", GeneralMessagesResource.Ok);
+            }
 
         });
 

@@ -1,8 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using TelreRen.Host;
+using TelreRen.Server;
 using Xunit;
 
 namespace TelreRen.Tests
@@ -92,6 +94,25 @@ namespace TelreRen.Tests
                 phone.Answer("Email service@insurer.example");
                 Assert.Contains("[phone] compose an email to tepaga@branelor.example, subject: Issue with my TePaga balance", phone.DeviceLog);
             }
+        }
+
+        [Fact]
+        public void TePagaShowsEachDateMonthFirstAndAnEmptyListAsNoTransactions()
+        {
+            using var server = Phones.Server(out var store);
+            var wallet = store.D.Users.First(u => u.Email == Phones.Classicare).Wallet;
+            var day = new DateTime(DateTime.Today.Year - 1, 1, 5);   // a one-digit month and day
+            wallet.Transactions.Add(new Trx { Id = "T1", Type = "CREDIT", DaysAgo = (DateTime.Today - day).Days, Time = "09:00", Description = "Adjustment", Auth = "B1" });
+            using var phone = Phones.Home(api: server.Urls.First());
+            phone.Tap("$84.51");
+            phone.WaitFor("Adjustment");
+            Assert.Contains($"01/05/{day.Year}\n", phone.Screen);
+
+            wallet.Transactions.Clear();
+            phone.Back();
+            phone.Tap("$84.51");
+            phone.WaitFor("TePagaPage");
+            Assert.Contains("There are no transactions this month.", phone.Screen);
         }
 
         [Fact]

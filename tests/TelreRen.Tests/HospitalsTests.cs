@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using TelreRen.Host;
 using Xunit;
 
@@ -28,6 +29,22 @@ namespace TelreRen.Tests
             phone.Tap("Hospital Monteclaro");
             Assert.Contains("== < Details (HospitalsDetailPage) ==", phone.Screen);
             Assert.Contains("Avenida Central 700, Torre B, Monteclaro, 00934", phone.Screen);
+        }
+
+        [Fact]
+        public void AFailedCityLoadShowsTheErrorUntilALaterLoadSucceeds()
+        {
+            using var server = Phones.Server(out var store);
+            store.D.Hospitals.Add(default);   // the server fails on the list
+            using var phone = Phones.Home(api: server.Urls.First());
+            phone.Tab("Hospitals");
+            phone.WaitFor("We couldn't load the hospitals.");
+
+            store.D.Hospitals.RemoveAt(store.D.Hospitals.Count - 1);
+            phone.Tab("Home");
+            phone.Tab("Hospitals");
+            phone.WaitFor("-- Aguamar");
+            Assert.DoesNotContain("We couldn't load the hospitals.", phone.Screen);
         }
 
         [Fact]
@@ -70,7 +87,7 @@ namespace TelreRen.Tests
             phone.Tap("ic_share");
             var card = Path.Combine(Xamarin.Essentials.FileSystem.CacheDirectory, "Hospital Monteclaro.vcf");
             Assert.Contains($"[phone] share the file {card}", phone.DeviceLog);
-            Assert.Contains(";;Avenida Central 700;Torre B;Monteclaro;PR;00934;", File.ReadAllText(card));
+            Assert.Contains("ADR;type=WORK;type=pref:;Torre B;Avenida Central 700;Monteclaro;PR;00934;", File.ReadAllText(card));
             phone.Tap("Take me there");
             Assert.Contains("[phone] open the map at 18.2208,-66.5901 (Hospital Monteclaro)", phone.DeviceLog);
 

@@ -1,5 +1,7 @@
 using System.IO;
+using Microsoft.AspNetCore.Builder;
 using TelreRen.Host;
+using TelreRen.Server;
 using Xunit;
 
 // Xamarin.Forms state is static: one app at a time.
@@ -17,14 +19,24 @@ namespace TelreRen.Tests
 
         public static string NewFolder() => Directory.CreateTempSubdirectory("telreren-").FullName;
 
-        public static PhoneHost Start(string folder = null) => PhoneHost.Start(folder ?? NewFolder());
+        public static PhoneHost Start(string folder = null, string api = null) => PhoneHost.Start(folder ?? NewFolder(), api);
+
+        /// <summary>
+        /// A stand-in server of the test's own, whose data the test changes while the app runs.
+        /// </summary>
+        public static WebApplication Server(out Store store)
+        {
+            var server = StandInServer.Start("http://127.0.0.1:0");
+            store = (Store)server.Services.GetService(typeof(Store));
+            return server;
+        }
 
         /// <summary>
         /// Opens the login page, past the introduction of a first start.
         /// </summary>
-        public static PhoneHost AtLogin(string folder = null)
+        public static PhoneHost AtLogin(string folder = null, string api = null)
         {
-            var phone = Start(folder);
+            var phone = Start(folder, api);
             if (phone.Screen.Contains("Get started"))
                 phone.Tap("Get started");
             phone.WaitFor("Log in");
@@ -41,9 +53,9 @@ namespace TelreRen.Tests
         /// <summary>
         /// Logs in and closes the one-time welcome popup on the home tab.
         /// </summary>
-        public static PhoneHost Home(string user = Classicare, string password = ClassicarePassword)
+        public static PhoneHost Home(string user = Classicare, string password = ClassicarePassword, string api = null)
         {
-            var phone = AtLogin();
+            var phone = AtLogin(null, api);
             phone.LogIn(user, password);
             phone.WaitFor("Member cards");
             if (phone.Screen.Contains("Welcome to"))

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Web;
 using TelreRen.Host;
 using TelreRen.Server;
 using Xunit;
@@ -73,6 +77,18 @@ namespace TelreRen.Tests
             phone.Tap("Category");
             Assert.DoesNotContain("Primary care", phone.Screen);
             Assert.Contains("Pharmacies", phone.Screen);
+
+            // The same choice again keeps the later ones; another one drops them from the towns too.
+            phone.Tap("Cancel");
+            Pick(phone, "Network type", "Special networks");
+            Pick(phone, "Category", "Specialists");
+            Pick(phone, "Specialty", "Dermatology");
+            Pick(phone, "Category", "Specialists");
+            Assert.Equal("Dermatology", Chosen(phone, "Specialty"));
+            Pick(phone, "Category", "Primary care");
+            Assert.Equal("❯", Chosen(phone, "Specialty"));
+            phone.Tap("Town");
+            Assert.Contains("Aguamar", phone.Screen);
         }
 
         [Fact]
@@ -80,10 +96,37 @@ namespace TelreRen.Tests
         {
             using var phone = Providers();
             Pick(phone, "Network type", "Providers");
+            using var asked = new PagesAsked();
             phone.Tap("Search");
             Assert.Contains("21 Providers", phone.Screen);
             Assert.Contains("Tomás Irizarry Pol", phone.Screen);   // the 21st: page 2 of 20 a page
             Assert.Null(phone.Dialog);
+            Assert.Equal(new[] { "1", "2" }, asked.Pages);   // none past the last page
+        }
+
+        // The pages of the provider search that the app asks the server for (HttpClient's diagnostic events).
+        sealed class PagesAsked : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>, IDisposable
+        {
+            public readonly List<string> Pages = new();
+            readonly List<IDisposable> _subscriptions = new();
+
+            public PagesAsked() => _subscriptions.Add(DiagnosticListener.AllListeners.Subscribe(this));
+
+            public void OnNext(DiagnosticListener listener)
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener") lock (Pages) _subscriptions.Add(listener.Subscribe(this));
+            }
+
+            public void OnNext(KeyValuePair<string, object> e)
+            {
+                if (e.Key.EndsWith("HttpRequestOut.Start") && e.Value.GetType().GetProperty("Request")?.GetValue(e.Value) is HttpRequestMessage r
+                    && r.RequestUri.AbsolutePath.EndsWith("/GetGeneralInfo"))
+                    lock (Pages) Pages.Add(HttpUtility.ParseQueryString(r.RequestUri.Query)["page"]);
+            }
+
+            public void OnCompleted() { }
+            public void OnError(Exception error) { }
+            public void Dispose() { lock (Pages) _subscriptions.ForEach(s => s.Dispose()); }
         }
 
         [Fact]

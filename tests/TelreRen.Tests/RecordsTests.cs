@@ -39,6 +39,9 @@ namespace TelreRen.Tests
             using var phone = Phones.Home();
             phone.Tab("Claims");
             phone.WaitFor("Rafael Ortiz Benítez");
+            phone.Tap("Medical");   // no claim type left: no search
+            Assert.Contains("button: Search (disabled)", phone.Screen);
+            phone.Tap("Medical");
             phone.Tap("Rafael Ortiz Benítez");
             phone.WaitFor("Elena Marrero Díaz");
             phone.Pick("list", "Elena Marrero Díaz");

@@ -47,7 +47,7 @@ namespace TelreRen.Views.Templates.SignUps
             var firstNameEntry = CreateValidatedEntry("FirstName", "FirstName");
             Grid.SetColumn(firstNameEntry, 0);
             Grid.SetRow(firstNameEntry, 1);
-            firstNameEntry.Keyboard = Keyboard.Email;
+            firstNameEntry.Keyboard = Keyboard.Text;
             grid.Children.Add(firstNameEntry);
 
             grid.Children.Add(CreateErrorLabel("FirstName", 0, 2, 1));
