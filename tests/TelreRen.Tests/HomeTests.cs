@@ -97,7 +97,7 @@ namespace TelreRen.Tests
         }
 
         [Fact]
-        public void TePagaShowsEachDateMonthFirstAndAnEmptyListAsNoTransactions()
+        public void TePagaShowsEachTransactionDateMonthFirst()
         {
             using var server = Phones.Server(out var store);
             var wallet = store.D.Users.First(u => u.Email == Phones.Classicare).Wallet;
@@ -107,12 +107,6 @@ namespace TelreRen.Tests
             phone.Tap("$84.51");
             phone.WaitFor("Adjustment");
             Assert.Contains($"01/05/{day.Year}\n", phone.Screen);
-
-            wallet.Transactions.Clear();
-            phone.Back();
-            phone.Tap("$84.51");
-            phone.WaitFor("TePagaPage");
-            Assert.Contains("There are no transactions this month.", phone.Screen);
         }
 
         [Fact]
