@@ -6,16 +6,15 @@ using System.Linq;
 using System.Net.Http;
 using System.Web;
 using TelreRen.Host;
-using TelreRen.Server;
 using Xunit;
 
 namespace TelreRen.Tests
 {
     public class ProvidersTests
     {
-        static PhoneHost Providers()
+        static PhoneHost Providers(string api = null)
         {
-            var phone = Phones.Home();
+            var phone = Phones.Home(api: api);
             phone.Tab("Providers");
             phone.WaitFor("Special networks");
             return phone;
@@ -132,29 +131,20 @@ namespace TelreRen.Tests
         [Fact]
         public void TheDetailShowsTheServersProviderAndAnUnknownOneGoesBack()
         {
-            using var server = StandInServer.Start("http://127.0.0.1:0");
-            var saved = Environment.GetEnvironmentVariable("API_BASE_URL");
-            Environment.SetEnvironmentVariable("API_BASE_URL", server.Urls.First());
-            try
-            {
-                using var phone = Providers();
-                phone.Tap("Search");
-                phone.Tap("Luis Ferrer Alba");
-                var screen = phone.Screen;
-                foreach (var shown in new[] { "Luis Ferrer Alba", "Internal medicine", "Calle Sol 88, Edificio Médico, Piso 2, Villa Serena, 00922",
-                             "787-555-0103", "Friday:\n07:30 - 12:00", "Cultural competency training", "image button: ic_favorite\n" })
-                    Assert.Contains(shown, screen);
+            using var server = Phones.Server(out var store);
+            using var phone = Providers(server.Urls.First());
+            phone.Tap("Search");
+            phone.Tap("Luis Ferrer Alba");
+            var screen = phone.Screen;
+            foreach (var shown in new[] { "Luis Ferrer Alba", "Internal medicine", "Calle Sol 88, Edificio Médico, Piso 2, Villa Serena, 00922",
+                         "787-555-0103", "Friday:\n07:30 - 12:00", "Cultural competency training", "image button: ic_favorite\n" })
+                Assert.Contains(shown, screen);
 
-                phone.Back();
-                ((Store)server.Services.GetService(typeof(Store))).D.Providers.RemoveAll(p => p.Id == "10006");
-                phone.Tap("Beatriz Colón Saez");
-                Assert.Contains("Provider not found.", phone.Dialog);
-                Assert.Contains("ProvidersResultPage", phone.Screen);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("API_BASE_URL", saved);
-            }
+            phone.Back();
+            store.D.Providers.RemoveAll(p => p.Id == "10006");
+            phone.Tap("Beatriz Colón Saez");
+            Assert.Contains("Provider not found.", phone.Dialog);
+            Assert.Contains("ProvidersResultPage", phone.Screen);
         }
 
         [Fact]
