@@ -7,7 +7,7 @@ namespace TelreRen.Styles
     {
         public GeneralAppStyles()
         {
-            // Without this call the dictionary holds none of the markup's styles.
+            // Without this call the dictionary holds none of its styles (GeneralAppStyles.Resources.cs).
             InitializeComponent();
         }
     }

@@ -6,7 +6,7 @@ namespace TelreRen.Views.Templates.SignUps
     {
         public SignUpStep1View()
         {
-            // Builds the children declared in XAML; without it the layout stays empty.
+            // Builds the children in code (SignUpStep1View.Layout.cs); without it the layout stays empty.
             InitializeComponent();
         }
     }
