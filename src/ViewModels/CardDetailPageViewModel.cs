@@ -101,12 +101,12 @@ namespace TelreRen.ViewModels
             _fileService = fileService;
 
             // Phones are locked to landscape on arrival; tablets keep whatever orientation they
-            // have. On iOS the lock value passed is PortraitDown rather than Landscape.
+            // have. On iOS the lock value passed is PortraitFlipped rather than Landscape.
             if (DeviceInfo.Idiom != DeviceIdiom.Tablet)
             {
                 orientationHandler.ForceLandscape();
                 Plugin.DeviceOrientation.CrossDeviceOrientation.Current.LockOrientation(DeviceInfo.Platform == DevicePlatform.Android ? Plugin.DeviceOrientation.Abstractions.DeviceOrientations.Landscape :
-                                                                                                                                        Plugin.DeviceOrientation.Abstractions.DeviceOrientations.PortraitDown);
+                                                                                                                                        Plugin.DeviceOrientation.Abstractions.DeviceOrientations.PortraitFlipped);
             }
         }
 

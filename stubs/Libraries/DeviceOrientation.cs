@@ -3,7 +3,7 @@ using Plugin.DeviceOrientation.Abstractions;
 
 namespace Plugin.DeviceOrientation.Abstractions
 {
-    public enum DeviceOrientations { Undefined, Portrait, PortraitDown, Landscape }
+    public enum DeviceOrientations { Undefined, Landscape, Portrait, PortraitFlipped }
 
     public interface IDeviceOrientation
     {
