@@ -119,10 +119,7 @@ namespace TelreRen.Constants
         public const string ProviderAddFavoriteParam = "provider_favorite_add";
         public const string ProviderRemoveFavoriteParam = "provider_favorite_remove";
         public const string ProviderCallParam = "provider_call";
-        /// <summary>
-        /// Named like a search event, but its value records a share action.
-        /// </summary>
-        public const string ProviderSearchParam = "provider_share";
+        public const string ProviderShareParam = "provider_share";
         #endregion
 
         #region Hospitals

@@ -12,12 +12,12 @@ namespace TelreRen.Helpers
             {
                 // The card whose Code is "back" holds the shared back image; it is removed from
                 // the list so only front cards remain.
-                var backCards = cards.FirstOrDefault(pr => pr.Code == "back");
-                cards.Remove(backCards);
-                cards.ForEach(i =>
+                var backCard = cards.FirstOrDefault(card => card.Code == "back");
+                cards.Remove(backCard);
+                cards.ForEach(card =>
                 {
                     // With no "back" card every remaining card gets a null back image.
-                    i.Base64BackImage = backCards?.Base64CardImage;
+                    card.Base64BackImage = backCard?.Base64CardImage;
                 });
             }
             return cards;

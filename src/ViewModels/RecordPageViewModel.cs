@@ -144,15 +144,15 @@ namespace TelreRen.ViewModels
             // code is removed.
             _analyticsService.LogEvent("medical_history_search", new Dictionary<string, string>()
             {
-                {"medical",$"{ItemOptions.FirstOrDefault(pro=> pro.Description == "1").IsSelected}" },
-                {"dental",$"{ItemOptions.FirstOrDefault(pro=> pro.Description == "2").IsSelected}" },
-                {"pharmacy",$"{ItemOptions.FirstOrDefault(pro=> pro.Description == "3").IsSelected}" }
+                {"medical",$"{ItemOptions.FirstOrDefault(option => option.Description == "1").IsSelected}" },
+                {"dental",$"{ItemOptions.FirstOrDefault(option => option.Description == "2").IsSelected}" },
+                {"pharmacy",$"{ItemOptions.FirstOrDefault(option => option.Description == "3").IsSelected}" }
             });
             // Claims carries the selected codes, for example medical and pharmacy selected gives
             // ["1", "3"].
-            RecordSearch.Claims = ItemOptions.Where(pro => pro.IsSelected).Select(pro => pro.Description).ToList();
+            RecordSearch.Claims = ItemOptions.Where(option => option.IsSelected).Select(option => option.Description).ToList();
 
-            var result = await RunSafe(_medicalServiceHistoryService.SearchSearchMedicalHistory(RecordSearch.StartPeriod.ToAppFormt(),
+            var result = await RunSafe(_medicalServiceHistoryService.SearchMedicalHistory(RecordSearch.StartPeriod.ToAppFormt(),
                                                                                RecordSearch.EndPeriod.ToAppFormt(),
                                                                                new ClaimTypesData(RecordSearch.Claims),
                                                                                RecordSearch.MemberSelected?.Code));
@@ -193,7 +193,7 @@ namespace TelreRen.ViewModels
             param.IsSelected = !param.IsSelected;
             // Search stays enabled only while at least one claim type is selected; IsSearchEnabled
             // starts true, as medical starts selected.
-            IsSearchEnabled = ItemOptions?.Count(pro => pro.IsSelected) > 0;
+            IsSearchEnabled = ItemOptions?.Count(option => option.IsSelected) > 0;
 
         });
         public DelegateCommand GoToMoopCommand => new DelegateCommand(async () =>

@@ -49,11 +49,11 @@ namespace TelreRen.Host
             return DownloadAndSaveFromByte(bytes, Path.GetFileNameWithoutExtension(name), Path.GetExtension(name));
         }
 
-        public string DownloadAndSaveFromByte(byte[] url, string name, string extension = "")
+        public string DownloadAndSaveFromByte(byte[] bytes, string name, string extension = "")
         {
             if (!string.IsNullOrEmpty(extension) && !extension.StartsWith('.')) extension = "." + extension;
             var path = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, name + extension);
-            File.WriteAllBytes(path, url);
+            File.WriteAllBytes(path, bytes);
             Console.WriteLine($"[phone] saved {path}");
             return path;
         }

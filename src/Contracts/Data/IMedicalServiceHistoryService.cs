@@ -12,7 +12,7 @@ namespace TelreRen.Contracts.Data
         /// <summary>
         /// From and to are passed as strings; code is the contract number used for the request.
         /// </summary>
-        Task<Response<ClaimResult>> SearchSearchMedicalHistory(string from, string to, ClaimTypesData claimTypesData, string code);
+        Task<Response<ClaimResult>> SearchMedicalHistory(string from, string to, ClaimTypesData claimTypesData, string code);
         Task<Response<Report>> GetReport(string from, string to, ClaimTypesData claimTypesData, string code);
     }
 }

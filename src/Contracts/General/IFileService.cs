@@ -10,9 +10,8 @@ namespace TelreRen.Contracts.General
         Task<string> DownloadAndSave(string url);
 
         /// <summary>
-        /// The "url" parameter holds the file bytes; name and extension make up the saved file
-        /// name.
+        /// Name and extension make up the saved file name.
         /// </summary>
-        string DownloadAndSaveFromByte(byte[] url, string name, string extension = "");
+        string DownloadAndSaveFromByte(byte[] bytes, string name, string extension = "");
     }
 }

@@ -40,17 +40,17 @@ namespace TelreRen.Services.Data
 
             if (hospitals == null || _cachingService.IsDataExpired("Hospitals"))
             {
-                return await GetHostelsFromApi();
+                return await GetHospitalsFromApi();
             }
 
             // Not awaited: the API call runs in the background to refresh the cache for the next
             // call, and its result or errors are not seen by this caller.
-            GetHostelsFromApi();
+            GetHospitalsFromApi();
 
             return Response<List<Hospital>>.Ok(hospitals);
         }
 
-        private async Task<Response<List<Hospital>>> GetHostelsFromApi()
+        private async Task<Response<List<Hospital>>> GetHospitalsFromApi()
         {
             var response = await RemoteRequestAsync<List<Hospital>>(_hospitalsApi.Client.GetAll(_settingsService.Token, ApiKey, Config.AppLanguage, new CancellationTokenSource().Token));
 

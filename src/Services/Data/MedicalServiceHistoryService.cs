@@ -70,17 +70,17 @@ namespace TelreRen.Services.Data
 
             if (moop == null || _cachingService.IsDataExpired("Moop"))
             {
-                return await GetGetMoopApi();
+                return await GetMoopFromApi();
             }
 
             // Fire-and-forget refresh; the stale cached list is returned now and the fresh one is
             // served on a later call.
-            GetGetMoopApi();
+            GetMoopFromApi();
 
             return Response<List<Moop>>.Ok(moop);
         }
 
-        private async Task<Response<List<Moop>>> GetGetMoopApi()
+        private async Task<Response<List<Moop>>> GetMoopFromApi()
         {
             var response = await RemoteRequestAsync<List<Moop>>(_medicalServiceHistoryApi.Client.GetMoop(_settingsService.Token, ApiKey, Config.AppLanguage, _settingsService.ContractNumber, new CancellationTokenSource().Token));
 
@@ -95,7 +95,7 @@ namespace TelreRen.Services.Data
         /// Claim search is never cached: each call goes to the API. The from and to dates are
         /// passed through as strings without parsing or checks here.
         /// </summary>
-        public async Task<Response<ClaimResult>> SearchSearchMedicalHistory(string from, string to, ClaimTypesData claimTypesData, string code)
+        public async Task<Response<ClaimResult>> SearchMedicalHistory(string from, string to, ClaimTypesData claimTypesData, string code)
         {
             return await RemoteRequestAsync<ClaimResult>(_medicalServiceHistoryApi.Client.SearchMedicalHistory(_settingsService.Token,
                                                                                                                         ApiKey, 
@@ -105,7 +105,7 @@ namespace TelreRen.Services.Data
         }
 
         /// <summary>
-        /// Takes the same filters as SearchSearchMedicalHistory but returns a Report; it is not
+        /// Takes the same filters as SearchMedicalHistory but returns a Report; it is not
         /// cached either.
         /// </summary>
         public async Task<Response<Report>> GetReport(string from, string to, ClaimTypesData claimTypesData, string code)

@@ -7,7 +7,6 @@ using TelreRen.Contracts.Apis;
 using TelreRen.Contracts.Data;
 using TelreRen.Contracts.General;
 using TelreRen.Constants;
-using Contractor = TelreRen.Models.Provider;
 using TelreRen.Models.Responses;
 
 namespace TelreRen.Services.Data
@@ -53,9 +52,9 @@ namespace TelreRen.Services.Data
         /// <summary>
         /// Detail for a single provider, scoped by BRANELORContractNumber and the app language.
         /// </summary>
-        public async Task<Response<Contractor>> GetProviderDetail(string id)
+        public async Task<Response<Provider>> GetProviderDetail(string id)
         {
-            return await RemoteRequestAsync<Contractor>(_providerDirectoryApi.Client.GetProviderDetail(_settingsService.Token, ApiKey, _settingsService.BRANELORContractNumber, Config.AppLanguage, id,
+            return await RemoteRequestAsync<Provider>(_providerDirectoryApi.Client.GetProviderDetail(_settingsService.Token, ApiKey, _settingsService.BRANELORContractNumber, Config.AppLanguage, id,
                                                                                                                         									 new CancellationTokenSource().Token));
         }
 
