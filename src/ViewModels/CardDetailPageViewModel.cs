@@ -122,21 +122,18 @@ namespace TelreRen.ViewModels
                     // The assignment toggles IsFlipped first, and the test then reads the new
                     // value, so the body runs only when the card goes from back to front.
                     // CountCard therefore rises once per return to the front.
-                    if (!(IsFlipped = !IsFlipped) && !IsFlipped)
+                    if (!(IsFlipped = !IsFlipped))
                     {
                         await Task.Run(async () =>
                         {
-                            // The loop body runs exactly once. The increment is marshalled back to
-                            // the main thread because PropertyChanged drives the bound view.
-                            for (int i = 0; i < 1; i++)
-                            {
-                                await Task.Yield();
+                            // The increment is marshalled back to the main thread because
+                            // PropertyChanged drives the bound view.
+                            await Task.Yield();
 
-                                MainThread.BeginInvokeOnMainThread(() =>
-                                {
-                                    CountCard++;
-                                });
-                            }
+                            MainThread.BeginInvokeOnMainThread(() =>
+                            {
+                                CountCard++;
+                            });
                         });
                     }
                 });
@@ -201,11 +198,11 @@ namespace TelreRen.ViewModels
                 {
                     // The image shown is the one shared: the back image while flipped, otherwise
                     // the front. A string that is not valid Base64 throws FormatException here.
-                    byte[] base64String = Convert.FromBase64String(IsFlipped ? Data.Base64BackImage : Data.Base64CardImage);
+                    byte[] imageBytes = Convert.FromBase64String(IsFlipped ? Data.Base64BackImage : Data.Base64CardImage);
 
                     // A null or empty result means the file could not be saved, and the user gets
                     // an alert instead of the share sheet.
-                    string result = _fileService.DownloadAndSaveFromByte(base64String, GeneralMessagesResource.CARDNAME + " " + Data.Name, ".jpg");
+                    string result = _fileService.DownloadAndSaveFromByte(imageBytes, GeneralMessagesResource.CARDNAME + " " + Data.Name, ".jpg");
 
                     if (!string.IsNullOrEmpty(result))
                     {

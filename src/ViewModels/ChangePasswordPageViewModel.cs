@@ -144,12 +144,11 @@ namespace TelreRen.ViewModels
         private bool AreFieldsValid()
         {
             // Both checks are evaluated before being combined, so every field shows its messages
-            // at once instead of stopping at the first failure. The names are swapped:
-            // isValidEmail holds the new-password pair result.
-            bool isValidEmail = Password.Validate();
-            bool isValidPassword = ActualPassword.Validate();
+            // at once instead of stopping at the first failure.
+            bool isNewPasswordValid = Password.Validate();
+            bool isCurrentPasswordValid = ActualPassword.Validate();
 
-            return isValidEmail && isValidPassword;
+            return isNewPasswordValid && isCurrentPasswordValid;
         }
 
         /// <summary>

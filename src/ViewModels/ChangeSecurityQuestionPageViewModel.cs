@@ -100,9 +100,9 @@ namespace TelreRen.ViewModels
                 // Matching is by Id against the catalogue, so the selected item is the same
                 // instance the picker holds. An Id missing from the catalogue leaves the question
                 // null.
-                Data.Question1 = SecurityQuestions.FirstOrDefault(pro => pro.Id == response.Result[0].Id);
-                Data.Question2 = SecurityQuestions.FirstOrDefault(pro => pro.Id == response.Result[1].Id);
-                Data.Question3 = SecurityQuestions.FirstOrDefault(pro => pro.Id == response.Result[2].Id);
+                Data.Question1 = SecurityQuestions.FirstOrDefault(question => question.Id == response.Result[0].Id);
+                Data.Question2 = SecurityQuestions.FirstOrDefault(question => question.Id == response.Result[1].Id);
+                Data.Question3 = SecurityQuestions.FirstOrDefault(question => question.Id == response.Result[2].Id);
             }
             else
             {
@@ -149,11 +149,11 @@ namespace TelreRen.ViewModels
         {
             // All three Validate calls run before they are combined, so every field shows its
             // message in one pass. Chaining them with && would stop at the first failure.
-            bool isLastNameValid = Answer1.Validate();
-            bool isEmailValid = Answer2.Validate();
-            bool isConfirmEmailValid = Answer3.Validate();
+            bool isAnswer1Valid = Answer1.Validate();
+            bool isAnswer2Valid = Answer2.Validate();
+            bool isAnswer3Valid = Answer3.Validate();
 
-            return (isLastNameValid && isEmailValid && isConfirmEmailValid);
+            return (isAnswer1Valid && isAnswer2Valid && isAnswer3Valid);
         }
 
         public override void OnAppearing()

@@ -55,8 +55,7 @@ namespace TelreRen.ViewModels
                 var response = await RunSafe(_coverCertificationService.GetCertificateOfCoveragePdf(), true, "CoverageCertification");
                 // The certificate is fetched again and written to a new file before sharing. The
                 // file name combines a resource prefix with the title received in Initialize.
-                var save = _fileService?.DownloadAndSaveFromByte(Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf), $"{GeneralMessagesResource.CoverageShare} {name}", ".pdf");
-                path = save;
+                path = _fileService?.DownloadAndSaveFromByte(Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf), $"{GeneralMessagesResource.CoverageShare} {name}", ".pdf");
                 var file = new ShareFileRequest();
                 file.Title = GeneralMessagesResource.CoverageCoverage;
                 file.File = new ShareFile(path);
@@ -93,8 +92,7 @@ namespace TelreRen.ViewModels
             if (response.SuccessResult)
                 if (!string.IsNullOrEmpty(response.Result?.CoverageCertificationBase64Pdf))
                 {
-                    var save = _fileService?.DownloadAndSaveFromByte(Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf), $"{GeneralMessagesResource.CoverageShare} {name}", ".pdf");
-                    path = save;
+                    path = _fileService?.DownloadAndSaveFromByte(Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf), $"{GeneralMessagesResource.CoverageShare} {name}", ".pdf");
                     // The path is URL-encoded because it becomes the viewer's file query
                     // parameter. For example, spaces in the file name become "+".
                     if (DeviceInfo.Platform == DevicePlatform.Android)
@@ -111,8 +109,7 @@ namespace TelreRen.ViewModels
             if (response.SuccessResult)
                 if (!string.IsNullOrEmpty(response.Result?.CoverageCertificationBase64Pdf))
                 {
-                    var save = _fileService?.DownloadAndSaveFromByte(Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf), $"{GeneralMessagesResource.CoverageShare} {name}", ".pdf");
-                    path = save;
+                    path = _fileService?.DownloadAndSaveFromByte(Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf), $"{GeneralMessagesResource.CoverageShare} {name}", ".pdf");
                     if (DeviceInfo.Platform == DevicePlatform.Android)
                         Source = "file:///android_asset/pdfjs/web/viewer.html?file=" + WebUtility.UrlEncode(path);
                     else

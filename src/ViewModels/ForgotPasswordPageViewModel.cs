@@ -46,12 +46,12 @@ namespace TelreRen.ViewModels
             {
                 return new DelegateCommand (async () =>
                 {
-                    await ValidaFieldsCommand ();
+                    await ValidateFields ();
                 });
             }
         }
 
-        private async Task ValidaFieldsCommand ()
+        private async Task ValidateFields ()
         {
 
             // The service is only called when every rule passes; a failed check leaves the request

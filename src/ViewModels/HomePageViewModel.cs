@@ -289,14 +289,10 @@ namespace TelreRen.ViewModels
                     // turns into the error popup.
                     if (Balance.CustomerHttpStatusCode == 500)
                     {
-                        var message = $"{AppResources.TePagaBalance} \n\n " +
-                                      $"{AppResources.TePagaBalanceDescription}";
                         var phoneNumberText = $"{AppResources.Call} 1-800-555-0100";
                         var phoneNumber = "1-800-555-0100";
                         var email = $"{AppResources.Email} service@insurer.example";
                         var btnCancelText = AppResources.Cancel;
-
-                        var options = new List<string> { phoneNumberText, email };
 
                         // The arguments map to the action sheet as title, cancel and destruction
                         // buttons plus one more button. The email text is passed as the cancel
@@ -580,7 +576,7 @@ namespace TelreRen.ViewModels
                 else if (x.Title == _resourceManagerHelper.GetValue("MainHomeOptionTitle"))
                 {
                     _analyticsService.LogEvent("medilinea");
-                    CallHospital();
+                    LoadMedilinea();
                 }
                 else if (x.Title == _resourceManagerHelper.GetValue("SecondaryHomeOptionTitle"))
                 {
@@ -596,7 +592,7 @@ namespace TelreRen.ViewModels
         /// async void: the caller cannot await it, and the returned action sheet appears after
         /// ItemSelectedCommand has already finished.
         /// </summary>
-        async void CallHospital()
+        async void LoadMedilinea()
         {
             try
             {
@@ -605,12 +601,8 @@ namespace TelreRen.ViewModels
                 if (AppConfiguration == null) return;
 
                 var title = AppConfiguration.Medilinea_Title;
-                var message = $"{AppConfiguration.Medilinea_WelcomeText} \n\n " +
-                              $"{AppConfiguration.Medilinea_Text1}";
                 var phoneNumber = AppConfiguration.Medilinea_Phone;
                 var phoneNumberText = $"{AppResources.Call} {AppConfiguration.Medilinea_Phone}";
-                var onlineContact = AppResources.ContinueOnline;
-                var btnCancelText = AppResources.Cancel;
 
                 var response = await _pageDialogService.DisplayActionSheetAsync(title, null, phoneNumberText, AppConfiguration.Medilinea_Text1);
                 if (response == phoneNumberText)
@@ -643,8 +635,6 @@ namespace TelreRen.ViewModels
                 if (AppConfiguration == null) return;
 
                 var title = AppConfiguration.Telecare_Title;
-                var message = $"{AppConfiguration.Telecare_WelcomeText} \n\n " +
-                              $"{AppConfiguration.Telecare_Text1}";
                 var phoneNumber = AppConfiguration.Telecare_Phone;
                 var phoneNumberText = $"{AppResources.Call} {AppConfiguration.Telecare_Phone}";
                 var onlineContact = AppResources.ContinueOnline;
@@ -652,15 +642,6 @@ namespace TelreRen.ViewModels
                 // this throws and the general catch shows the Telecare error popup.
                 var urlContact = redirectCare.TeleCare;
                 var btnCancelText = AppResources.Cancel;
-
-                // options is built and trimmed but never passed to the action sheet, so the online
-                // button always appears even when urlContact is empty.
-                var options = new List<string> { onlineContact, phoneNumberText };
-
-                if (string.IsNullOrEmpty(urlContact))
-                {
-                    options.RemoveAt(0);
-                }
 
                 var response = await _pageDialogService.DisplayActionSheetAsync(title, onlineContact, phoneNumberText, AppConfiguration.Telecare_Text1);
 
@@ -706,20 +687,11 @@ namespace TelreRen.ViewModels
                 if (AppConfiguration == null) return;
 
                 var title = AppConfiguration.MedilineaMD_Title;
-                var message = $"{AppConfiguration.MedilineaMD_Welcome} \n\n " +
-                              $"{AppConfiguration.Medilinea_Text1}";
                 var phoneNumber = AppConfiguration.MedilineaMD_Phone;
                 var phoneNumberText = $"{AppResources.Call} {AppConfiguration.MedilineaMD_Phone}";
                 var onlineContact = AppResources.ContinueOnline;
                 var urlContact = redirectCare.MedilineaMD;
                 var btnCancelText = AppResources.Cancel;
-
-                var options = new List<string> { onlineContact, phoneNumberText };
-
-                if (string.IsNullOrEmpty(urlContact))
-                {
-                    options.RemoveAt(0);
-                }
 
                 var response = await _pageDialogService.DisplayActionSheetAsync(title, onlineContact, phoneNumberText, AppConfiguration.MedilineaMD_Text1);
 
@@ -764,7 +736,7 @@ namespace TelreRen.ViewModels
         /// </summary>
         async Task GetCoverageCertification()
         {
-            var FileName = new FileShareCoverage();
+            var coverageFile = new FileShareCoverage();
             var response = await this.RunSafe<CoverageCertification>(_coverCertificationService.GetCertificateOfCoveragePdf(),
                                                                     true,
                                                                     "CoverageCertification");
@@ -775,30 +747,25 @@ namespace TelreRen.ViewModels
                 {
                     // The predicate is always true, so this takes the first card, or null when
                     // the cards have not loaded or there are none: the member name is then left out.
-                    var cards = MemberCardList?.Where(x => x.Name == x.Name).FirstOrDefault();
+                    var firstCard = MemberCardList?.Where(x => x.Name == x.Name).FirstOrDefault();
                     var fileResult = _fileService?.DownloadAndSaveFromByte(
                                               Convert.FromBase64String(response.Result.CoverageCertificationBase64Pdf),
-                                              $"{AppResources.CoverageShare} {cards?.Name}",
+                                              $"{AppResources.CoverageShare} {firstCard?.Name}",
                                               ".pdf");
 
-                    FileName.File = fileResult;
-                    FileName.Name = cards?.Name;
+                    coverageFile.File = fileResult;
+                    coverageFile.Name = firstCard?.Name;
 
                     // An empty path from the file service is treated as a bad Base64 payload,
                     // though the same result also occurs when _fileService is null.
                     if (!string.IsNullOrEmpty(fileResult))
                     {
-                        // navParams is filled but not used. The navigation call below builds its
-                        // own parameters with the same keys.
-                        var navParams = new NavigationParameters();
-                        navParams.Add("Data", FileName.File);
-                        navParams.Add("Title", FileName.Name);
                         _analyticsService.LogEvent("coverage_download");
                         await _navigationService.NavigateAsync("CoverageCertificationPage",
                                                                 new NavigationParameters
                                                                 {
-                                                            { "Data", FileName.File },
-                                                            { "Title", FileName.Name }
+                                                            { "Data", coverageFile.File },
+                                                            { "Title", coverageFile.Name }
                                                                 });
                     }
                     else
@@ -833,7 +800,6 @@ namespace TelreRen.ViewModels
 
         public override void OnAppearing()
         {
-            var appVersion = VersionTracking.CurrentVersion;
             base.OnAppearing();
             _analyticsService.SetScreenName("Home");
             // The user id is only attached to analytics for a logged-in session with a non-empty

@@ -32,7 +32,7 @@ namespace TelreRen.ViewModels
         private ObservableCollection<Hospital> _data = new ObservableCollection<Hospital>();
         private ObservableCollection<Grouping<string, Hospital>> _dataGrouped = new ObservableCollection<Grouping<string, Hospital>>();
         private string _searchText;
-        private bool _showHostelsErrors;
+        private bool _showHospitalsErrors;
         private List<TabOption> _tabOptions;
         public TabOption _itemSelected;
         private bool _isViewVisible = false;
@@ -135,17 +135,17 @@ namespace TelreRen.ViewModels
             }
         }
 
-        public bool ShowHostelsErrors
+        public bool ShowHospitalsErrors
         {
-            get => _showHostelsErrors;
+            get => _showHospitalsErrors;
             set
             {
-                if (_showHostelsErrors == value)
+                if (_showHospitalsErrors == value)
                 {
                     return;
                 }
-                _showHostelsErrors = value;
-                RaisePropertyChanged(nameof(ShowHostelsErrors));
+                _showHospitalsErrors = value;
+                RaisePropertyChanged(nameof(ShowHospitalsErrors));
             }
         }
 
@@ -245,12 +245,12 @@ namespace TelreRen.ViewModels
             if (response.SuccessResult && response.Result != null)
             {
                 DataGrouped = HospitalsExtension.Group(response.Result);
-                ShowHostelsErrors = false;
+                ShowHospitalsErrors = false;
             }
             else
             {
                 // The error flag is set on failure; a successful call with a null result clears it.
-                ShowHostelsErrors = !response.SuccessResult;
+                ShowHospitalsErrors = !response.SuccessResult;
             }
         });
 
@@ -270,9 +270,9 @@ namespace TelreRen.ViewModels
                         response.Result.AddingDistance(mylocation.Latitude, mylocation.Longitude);
                     }
                     //using LINQ to order the Hospitals by distance proximity O(NLogN)
-                    Data = new ObservableCollection<Hospital>(response.Result.OrderBy(pro => pro.Distance));
+                    Data = new ObservableCollection<Hospital>(response.Result.OrderBy(hospital => hospital.Distance));
                 }
-                ShowHostelsErrors = !response.SuccessResult;
+                ShowHospitalsErrors = !response.SuccessResult;
             }
             else
             {

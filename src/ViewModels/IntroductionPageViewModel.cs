@@ -17,10 +17,7 @@ namespace TelreRen.ViewModels
     /// </summary>
     public class IntroductionPageViewModel : BaseViewModel
     {
-        /// <summary>
-        /// Hides the base Data member so this page holds slide items instead.
-        /// </summary>
-        private new ObservableCollection<ItemOption> _data;
+        private ObservableCollection<ItemOption> _data;
         public IntroductionPageViewModel(
 
         INavigationService navigationService,
@@ -33,7 +30,7 @@ namespace TelreRen.ViewModels
             LoadData.Execute();
         }
 
-        public new ObservableCollection<ItemOption> Data
+        public ObservableCollection<ItemOption> Data
         {
             get => _data;
             set

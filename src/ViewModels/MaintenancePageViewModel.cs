@@ -21,7 +21,7 @@ namespace TelreRen.ViewModels
     public class MaintenancePageViewModel : BaseViewModel
     {
         /// <summary>
-        /// /// Initializes a new instance of the <see cref="MaintenancePageViewModel"/> class.
+        /// Initializes a new instance of the <see cref="MaintenancePageViewModel"/> class.
         /// </summary>
         /// <param name="navigationService">The navigation service.</param>  
         /// <param name="resourceManagerHelper">Resource Manager helper to handle all the .resx files</param>

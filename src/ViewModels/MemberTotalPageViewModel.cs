@@ -38,7 +38,7 @@ namespace TelreRen.ViewModels
         }
 
         /// <summary>
-        /// /// Initializes a new instance of the <see cref="MemberTotalPageViewModel"/> class.
+        /// Initializes a new instance of the <see cref="MemberTotalPageViewModel"/> class.
         /// </summary>
         /// <param name="navigationService">The navigation service.</param>  
         public MemberTotalPageViewModel(INavigationService navigationService,

@@ -34,7 +34,7 @@ namespace TelreRen.ViewModels
         }
 
         /// <summary>
-        /// /// Initializes a new instance of the <see cref="MoopPageViewModel"/> class.
+        /// Initializes a new instance of the <see cref="MoopPageViewModel"/> class.
         /// </summary>
         /// <param name="navigationService">The navigation service.</param>  
         public MoopPageViewModel(INavigationService navigationService,

@@ -39,17 +39,17 @@ namespace TelreRen.ViewModels
         private List<IGeneralItem> AllCities;
         private List<IGeneralItem> AllSpecialties;
         private bool categoriesLoaded;
-        private string lastCategorySearched;
+        private string lastCategoriesNetworkCode;
         private bool specialtyLoaded;
-        private string lastspcialtySearched;
+        private string lastSpecialtiesCategoryCode;
         private bool citiesLoaded;
         /// <summary>
         /// Network, category and specialty codes used in the last town query. GetCities skips the
         /// call while all three still match.
         /// </summary>
-        private string networkTypeSpecialtySearch;
-        private string categorySpecialtySearch;
-        private string citySpecialtySearch;
+        private string lastCitiesNetworkCode;
+        private string lastCitiesCategoryCode;
+        private string lastCitiesSpecialtyCode;
         #region Properties
 
         public string ProvidersTitle => _resourceManagerHelper.GetValue("ProvidersTitle");
@@ -239,7 +239,7 @@ namespace TelreRen.ViewModels
         {
             // Skips the reload when the network type code matches the last one fetched. Categories
             // depend only on the network.
-            if (!string.IsNullOrEmpty(lastCategorySearched) && SearchProvider.NetworkTypeData.Code == lastCategorySearched)
+            if (!string.IsNullOrEmpty(lastCategoriesNetworkCode) && SearchProvider.NetworkTypeData.Code == lastCategoriesNetworkCode)
             {
                 return;
             }
@@ -261,7 +261,7 @@ namespace TelreRen.ViewModels
                 AllCategories = data;
                 categoriesLoaded = true;
             }
-            lastCategorySearched = SearchProvider.NetworkTypeData.Code;
+            lastCategoriesNetworkCode = SearchProvider.NetworkTypeData.Code;
         }
 
         #endregion
@@ -272,9 +272,9 @@ namespace TelreRen.ViewModels
         {
             // An empty or null last code counts as "never searched", so a search with no category
             // always re-queries.
-            if (!string.IsNullOrEmpty(lastspcialtySearched))
+            if (!string.IsNullOrEmpty(lastSpecialtiesCategoryCode))
             {
-                if (SearchProvider.CategoryGroupData?.Code == lastspcialtySearched)
+                if (SearchProvider.CategoryGroupData?.Code == lastSpecialtiesCategoryCode)
                 {
                     return;
                 }
@@ -296,7 +296,7 @@ namespace TelreRen.ViewModels
                 specialtyLoaded = true;
             }
 
-            lastspcialtySearched = SearchProvider.CategoryGroupData?.Code;
+            lastSpecialtiesCategoryCode = SearchProvider.CategoryGroupData?.Code;
         }
         #endregion
 
@@ -306,13 +306,13 @@ namespace TelreRen.ViewModels
         {
             // Towns depend on all three earlier filters. The call is skipped only when every code
             // matches the last query.
-            if (!string.IsNullOrEmpty(networkTypeSpecialtySearch))
+            if (!string.IsNullOrEmpty(lastCitiesNetworkCode))
             {
-                if (SearchProvider.NetworkTypeData?.Code == networkTypeSpecialtySearch)
+                if (SearchProvider.NetworkTypeData?.Code == lastCitiesNetworkCode)
                 {
-                    if (SearchProvider.CategoryGroupData?.Code == categorySpecialtySearch)
+                    if (SearchProvider.CategoryGroupData?.Code == lastCitiesCategoryCode)
                     {
-                        if (SearchProvider.SpecialtyData?.Code == citySpecialtySearch)
+                        if (SearchProvider.SpecialtyData?.Code == lastCitiesSpecialtyCode)
                         {
                             return;
                         }
@@ -334,9 +334,9 @@ namespace TelreRen.ViewModels
                 citiesLoaded = true;
             }
 
-            networkTypeSpecialtySearch = SearchProvider.NetworkTypeData?.Code;
-            categorySpecialtySearch = SearchProvider.CategoryGroupData?.Code;
-            citySpecialtySearch = SearchProvider.SpecialtyData?.Code;
+            lastCitiesNetworkCode = SearchProvider.NetworkTypeData?.Code;
+            lastCitiesCategoryCode = SearchProvider.CategoryGroupData?.Code;
+            lastCitiesSpecialtyCode = SearchProvider.SpecialtyData?.Code;
         }
         #endregion
 

@@ -114,9 +114,9 @@ namespace TelreRen.ViewModels
                     // and "3"; Initialize fills ItemOptions only when a "DataType" parameter
                     // arrives.
                     _analyticsService.LogEvent("medical_history_download", new Dictionary<string, string> {
-                        { "medical", $"{ItemOptions.FirstOrDefault(pro => pro.Description == "1").IsSelected}" },
-                        { "dental", $"{ItemOptions.FirstOrDefault(pro => pro.Description == "2").IsSelected}" },
-                        { "pharmacy", $"{ItemOptions.FirstOrDefault(pro => pro.Description == "3").IsSelected}" }
+                        { "medical", $"{ItemOptions.FirstOrDefault(option => option.Description == "1").IsSelected}" },
+                        { "dental", $"{ItemOptions.FirstOrDefault(option => option.Description == "2").IsSelected}" },
+                        { "pharmacy", $"{ItemOptions.FirstOrDefault(option => option.Description == "3").IsSelected}" }
                     });
 
                     // RunSafe wraps the report request; the period bounds are formatted with

@@ -393,13 +393,13 @@ namespace TelreRen.ViewModels
 		/// </summary>
 		private bool IsStep1Valid()
 		{
-			bool f = FirstName.Validate();
-			bool l = LastName.Validate();
-			bool b = BirthDay.Validate();
-			bool g = Group.Validate();
-			bool c = Contract.Validate();
+			bool isFirstNameValid = FirstName.Validate();
+			bool isLastNameValid = LastName.Validate();
+			bool isBirthDayValid = BirthDay.Validate();
+			bool isGroupValid = Group.Validate();
+			bool isContractValid = Contract.Validate();
 
-			return f && l && b && g && c;
+			return isFirstNameValid && isLastNameValid && isBirthDayValid && isGroupValid && isContractValid;
 		}
 
 		/// <summary>
@@ -408,17 +408,17 @@ namespace TelreRen.ViewModels
 		/// </summary>
 		private bool IsStep2Valid()
 		{
-			bool e = Email.Validate();
-			bool p = Password.Validate();
-			bool a1 = Answer1.Validate();
-			bool a2 = Answer2.Validate();
-			bool a3 = Answer3.Validate();
-			bool q1 = Question1.Validate();
-			bool q2 = Question2.Validate();
-			bool q3 = Question3.Validate();
-			bool t = TermsAndConditionAccepted.Validate();
+			bool isEmailValid = Email.Validate();
+			bool isPasswordValid = Password.Validate();
+			bool isAnswer1Valid = Answer1.Validate();
+			bool isAnswer2Valid = Answer2.Validate();
+			bool isAnswer3Valid = Answer3.Validate();
+			bool isQuestion1Valid = Question1.Validate();
+			bool isQuestion2Valid = Question2.Validate();
+			bool isQuestion3Valid = Question3.Validate();
+			bool isTermsAccepted = TermsAndConditionAccepted.Validate();
 
-			return e && p && a1 && a2 && a3 && t && q1 && q2 && q3;
+			return isEmailValid && isPasswordValid && isAnswer1Valid && isAnswer2Valid && isAnswer3Valid && isTermsAccepted && isQuestion1Valid && isQuestion2Valid && isQuestion3Valid;
 		}
 
 		/// <summary>

@@ -231,13 +231,13 @@ namespace TelreRen.ViewModels
                     // The date alone, month first with leading zeros, such as "03/07/2024", in the
                     // same format as the Today and Yesterday dates below.
                     item.TrxtDataResponse = item.TrxDate.ToString("MM/dd/yyyy");
-                    var splitString = new string[] { "<<", "  ", "     ", "   " };
+                    var descriptionSeparators = new string[] { "<<", "  ", "     ", "   " };
                     // The description is cut at the first "<<" or run of spaces, and only the
                     // leading piece is kept. An empty or separator-only description gives an empty
                     // array, so indexing it throws.
-                    var arreyString = item.Description.Split(splitString, StringSplitOptions.RemoveEmptyEntries);
-                    item.Description = arreyString[0];
-                    item.StringFormated = arreyString[0];
+                    var descriptionParts = item.Description.Split(descriptionSeparators, StringSplitOptions.RemoveEmptyEntries);
+                    item.Description = descriptionParts[0];
+                    item.StringFormated = descriptionParts[0];
                     // Formats the amount to two decimals and forces a dot separator whatever the
                     // culture, e.g. 12,5 becomes "12.50".
                     string amount = string.Format("{0:0.00}", item.TrxAmount).Replace(",", ".");
