@@ -5,7 +5,7 @@ namespace TelreRen.Controls
 {
     public class ExtendedMaterialDatePicker : DatePicker
     {
-        public static readonly BindableProperty EnterTextProperty = BindableProperty.Create(
+        public static readonly BindableProperty PlaceholderProperty = BindableProperty.Create(
         propertyName: "Placeholder",
         returnType: typeof(string),
         declaringType: typeof(ExtendedMaterialDatePicker),

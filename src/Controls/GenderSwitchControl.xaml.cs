@@ -16,15 +16,15 @@ namespace TelreRen.Controls
         /// Male starts with IsSelected=true, so the DataTrigger on IsSelected paints it selected
         /// before any tap.
         /// </summary>
-        List<TabOption> OptionsAdd = new List<TabOption> {
+        List<TabOption> _tabOptions = new List<TabOption> {
                 new TabOption{Name=GeneralMessagesResource.Male,Code="M",Param="male", IsSelected=true},
                 new TabOption{Name=GeneralMessagesResource.Female,Code="F",Param="female"}
             };
-        public List<TabOption> TabOptions { get => OptionsAdd; 
+        public List<TabOption> TabOptions { get => _tabOptions; 
             set  
             { if (Object.Equals(TabOptions, value))
                     return;
-                OptionsAdd = value;
+                _tabOptions = value;
                 OnPropertyChanged();
             } }
 

@@ -70,7 +70,7 @@ namespace TelreRen.Styles
                 Android = Color.Transparent
             });
 
-            var applicantFlyOutPageSettingOverlay = new Style(typeof(NavigationPage))
+            var NavigationPageStyle = new Style(typeof(NavigationPage))
             {
                 ApplyToDerivedTypes = true,
                 Setters = {
@@ -86,10 +86,10 @@ namespace TelreRen.Styles
                      }
                 }
             };
-            this.Add(applicantFlyOutPageSettingOverlay);
+            this.Add(NavigationPageStyle);
 
 
-            var noBusinessareabackground = new Style(typeof(ContentPage))
+            var ContentPageStyle = new Style(typeof(ContentPage))
             {
                 ApplyToDerivedTypes = true,
                 Setters =
@@ -101,7 +101,7 @@ namespace TelreRen.Styles
                      }
                  }
             };
-            this.Add(noBusinessareabackground);
+            this.Add(ContentPageStyle);
 
             var ActivityIndicatorStyle = new Style(typeof(ActivityIndicator))
             {
@@ -137,7 +137,7 @@ namespace TelreRen.Styles
             this.Add(ActivityIndicatorStyle);
 
 
-            var noBusinessarea = new Style(typeof(Entry))
+            var EntryStyle = new Style(typeof(Entry))
             {
                 ApplyToDerivedTypes = true,
                 Setters = {
@@ -187,7 +187,7 @@ namespace TelreRen.Styles
                     }
                 }
             };
-            this.Add(noBusinessarea);
+            this.Add(EntryStyle);
 
             var PickerStyle = new Style(typeof(Picker))
             {
@@ -290,7 +290,7 @@ namespace TelreRen.Styles
             };
             this.Add(DatePickerStyle);
 
-            var DateTimepTimeButtonStyle = new Style(typeof(ImageButton))
+            var ImageButtonStyle = new Style(typeof(ImageButton))
             {
                 ApplyToDerivedTypes = true,
                 Setters =
@@ -327,9 +327,9 @@ namespace TelreRen.Styles
                      },
                  }
             };
-            this.Add(DateTimepTimeButtonStyle);
+            this.Add(ImageButtonStyle);
 
-            var DatePickerNormalToolbarItem = new Style(typeof(ContentPage))
+            var AuthenticationPagesStyle = new Style(typeof(ContentPage))
             {
                 Setters = {
                     new Setter
@@ -339,7 +339,7 @@ namespace TelreRen.Styles
                      },
                  }
             };
-            this.Add("AuthenticationPagesStyle", DatePickerNormalToolbarItem);
+            this.Add("AuthenticationPagesStyle", AuthenticationPagesStyle);
 
             var ButtonStyle = new Style(typeof(Button))
             {
@@ -514,7 +514,7 @@ namespace TelreRen.Styles
             };
             this.Add("SeparatorLine", SeparatorLine);
 
-            var GeneralElementStyle = new Style(typeof(Label))
+            var SemiTitleTextStyle = new Style(typeof(Label))
             {
                 Setters =
                 {
@@ -530,9 +530,9 @@ namespace TelreRen.Styles
                      },
                 }
             };
-            this.Add("SemiTitleTextSyle", GeneralElementStyle);
+            this.Add("SemiTitleTextSyle", SemiTitleTextStyle);
 
-            var GeneralElementStyle2 = new Style(typeof(Label))
+            var SemiTitleLightTextStyle = new Style(typeof(Label))
             {
                 Setters =
                 {
@@ -548,7 +548,7 @@ namespace TelreRen.Styles
                      },
                 }
             };
-            this.Add("SemiTitleLightTextSyle", GeneralElementStyle2);
+            this.Add("SemiTitleLightTextSyle", SemiTitleLightTextStyle);
 
             var LargeElementStyle = new Style(typeof(Label))
             {
@@ -568,7 +568,7 @@ namespace TelreRen.Styles
             };
             this.Add("LargeTextSyle", LargeElementStyle);
 
-            var GeneralElementStyle3 = new Style(typeof(Label))
+            var NormalTextStyle = new Style(typeof(Label))
             {
                 Setters =
                 {
@@ -584,7 +584,7 @@ namespace TelreRen.Styles
                      },
                 }
             };
-            this.Add("NormalTextSyle", GeneralElementStyle3);
+            this.Add("NormalTextSyle", NormalTextStyle);
 
             var TextSpanStyle = new Style(typeof(Span))
             {
@@ -605,7 +605,7 @@ namespace TelreRen.Styles
             this.Add("NormalSpanSyle", TextSpanStyle);
 
 
-            var TextSpanStyle2 = new Style(typeof(Span))
+            var NormalSpanLightTextStyle = new Style(typeof(Span))
             {
                 Setters =
                 {
@@ -621,9 +621,9 @@ namespace TelreRen.Styles
                      },
                 }
             };
-            this.Add("NormalSpanLightTextSyle", TextSpanStyle2);
+            this.Add("NormalSpanLightTextSyle", NormalSpanLightTextStyle);
 
-            var GeneralElementStyle4 = new Style(typeof(Label))
+            var SmallTextStyle = new Style(typeof(Label))
             {
                 Setters =
                 {
@@ -639,9 +639,9 @@ namespace TelreRen.Styles
                      },
                 }
             };
-            this.Add("SmallTextSyle", GeneralElementStyle4);
+            this.Add("SmallTextSyle", SmallTextStyle);
 
-            var GeneralElementStyle5 = new Style(typeof(Label))
+            var MediumLightTextStyle = new Style(typeof(Label))
             {
                 Setters =
                 {
@@ -657,9 +657,9 @@ namespace TelreRen.Styles
                      },
                 }
             };
-            this.Add("MediumLightTextSyle", GeneralElementStyle5);
+            this.Add("MediumLightTextSyle", MediumLightTextStyle);
 
-            var GeneralElementStyle6 = new Style(typeof(Label))
+            var MediumTextStyle = new Style(typeof(Label))
             {
                 Setters =
                 {
@@ -675,9 +675,9 @@ namespace TelreRen.Styles
                      },
                 }
             };
-            this.Add("MediumTextSyle", GeneralElementStyle6);
+            this.Add("MediumTextSyle", MediumTextStyle);
 
-            var GeneralElementStyle7 = new Style(typeof(Button))
+            var SmallBoldLightButtonTextStyle = new Style(typeof(Button))
             {
                 Setters =
                 {
@@ -708,9 +708,9 @@ namespace TelreRen.Styles
                      }
                 }
             };
-            this.Add("SmallBoldLightButtonTextSyle", GeneralElementStyle7);
+            this.Add("SmallBoldLightButtonTextSyle", SmallBoldLightButtonTextStyle);
 
-            var SocialButtonStyle = new Style(typeof(Image))
+            var SocialIconStyle = new Style(typeof(Image))
             {
                 Setters =
 
@@ -727,7 +727,7 @@ namespace TelreRen.Styles
                      }
                 }
             };
-            this.Add("SocialIconStyle", SocialButtonStyle);
+            this.Add("SocialIconStyle", SocialIconStyle);
 
             var MainIconStyle = new Style(typeof(Image))
             {

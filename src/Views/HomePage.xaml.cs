@@ -14,7 +14,7 @@ namespace TelreRen.Views
     {
         ToolbarItem SettingsItem;
         PanCardView.CarouselView CardCarousel;
-        Frame TePaga, TePaga1, TePaga2;
+        Frame TePagaBalance, TePagaUnavailable, TePagaMaintenance;
         StackLayout ItemOptions;
 
         public HomePage()
@@ -78,7 +78,7 @@ namespace TelreRen.Views
                 Style = GetResource<Style>("SmallTextSyle")
             });
 
-            TePaga = new Frame
+            TePagaBalance = new Frame
             {
                 Margin = new Thickness(20, 0),
                 BackgroundColor = GetResource<Color>("MainAppColor"),
@@ -86,8 +86,8 @@ namespace TelreRen.Views
                 HeightRequest = 80,
                 Padding = new Thickness(15)
             };
-            TePaga.SetBinding(VisualElement.IsVisibleProperty, "IsAvalilable");
-            TePaga.GestureRecognizers.Add(CreateTePagaGesture(TePaga));
+            TePagaBalance.SetBinding(VisualElement.IsVisibleProperty, "IsAvalilable");
+            TePagaBalance.GestureRecognizers.Add(CreateTePagaGesture(TePagaBalance));
 
             var balanceGrid = CreateTePagaGrid(new GridLength(2, GridUnitType.Star));
 
@@ -128,10 +128,10 @@ namespace TelreRen.Views
                 Padding = new Thickness(0, 45, 3, 0)
             }, 1, 0);
 
-            TePaga.Content = balanceGrid;
-            content.Children.Add(TePaga);
+            TePagaBalance.Content = balanceGrid;
+            content.Children.Add(TePagaBalance);
 
-            TePaga2 = new Frame
+            TePagaMaintenance = new Frame
             {
                 Margin = new Thickness(20, 0),
                 Opacity = 0.4,
@@ -140,20 +140,20 @@ namespace TelreRen.Views
                 Padding = new Thickness(15),
                 Content = CreateTePagaStatusGrid("TePagaMaintenance")
             };
-            TePaga2.SetBinding(VisualElement.IsVisibleProperty, "IsMaintenance");
-            TePaga2.GestureRecognizers.Add(CreateTePagaGesture(TePaga2));
-            content.Children.Add(TePaga2);
+            TePagaMaintenance.SetBinding(VisualElement.IsVisibleProperty, "IsMaintenance");
+            TePagaMaintenance.GestureRecognizers.Add(CreateTePagaGesture(TePagaMaintenance));
+            content.Children.Add(TePagaMaintenance);
 
-            TePaga1 = new Frame
+            TePagaUnavailable = new Frame
             {
                 Margin = new Thickness(20, 0),
                 BackgroundColor = GetResource<Color>("MainAppColor"),
                 HeightRequest = 60,
                 Content = CreateTePagaStatusGrid("TePagaUnavailable")
             };
-            TePaga1.SetBinding(VisualElement.IsVisibleProperty, "IsUnavailable");
-            TePaga1.GestureRecognizers.Add(CreateTePagaGesture(TePaga1));
-            content.Children.Add(TePaga1);
+            TePagaUnavailable.SetBinding(VisualElement.IsVisibleProperty, "IsUnavailable");
+            TePagaUnavailable.GestureRecognizers.Add(CreateTePagaGesture(TePagaUnavailable));
+            content.Children.Add(TePagaUnavailable);
 
             ItemOptions = new StackLayout
             {
@@ -242,7 +242,7 @@ namespace TelreRen.Views
         {
             // Runs the translate markup extension directly so code-built views get the same
             // strings as XAML, with no service provider.
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         /// <summary>

@@ -20,16 +20,16 @@ namespace TelreRen.Views
         {
             // Assumes ItemSelected is a non-null TabOption; otherwise the cast or Name access
             // throws.
-            TabOption tabO = (TabOption)Segment.ItemSelected;
+            TabOption selectedTab = (TabOption)Segment.ItemSelected;
             // Tabs are matched by localized text, so names must come from the same resources; any
             // other tab gets the flat list.
-            if (tabO.Name == GeneralMessagesResource.ByCity)
+            if (selectedTab.Name == GeneralMessagesResource.ByCity)
             {
-                NewListHostel.SetBinding(ItemsView<Xamarin.Forms.Cell>.ItemsSourceProperty, "FilteredGroupedData");
+                HospitalsList.SetBinding(ItemsView<Xamarin.Forms.Cell>.ItemsSourceProperty, "FilteredGroupedData");
             }
             else
             {
-                NewListHostel.SetBinding(ItemsView<Xamarin.Forms.Cell>.ItemsSourceProperty, "FilteredData");
+                HospitalsList.SetBinding(ItemsView<Xamarin.Forms.Cell>.ItemsSourceProperty, "FilteredData");
             }
         }
 

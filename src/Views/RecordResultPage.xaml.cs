@@ -15,7 +15,7 @@ namespace TelreRen.Views
             // out-of-pocket button.
             if (settings.AccountType == "Comercial")
             {
-                BottomGrid.Children.Remove(MobButton);
+                BottomGrid.Children.Remove(MoopButton);
                 // With the right button gone, the member-total button spans both columns so it
                 // fills the bar instead of half of it.
                 Grid.SetColumnSpan(MemberTotal, 2);

@@ -42,7 +42,7 @@ namespace TelreRen.Views {
 				IconImageSource = ImageSource.FromFile("ic_close")
 			};
 			var goBack = new GoBackExtension();
-			goBack.SetValue(NavigationExtensionBase.UseModalNavigationProperty, (bool?)true);
+			goBack.SetValue(NavigationExtensionBase.UseModalNavigationProperty, true);
 			closeItem.Command = ((IMarkupExtension<ICommand>)goBack).ProvideValue(new ValueTargetProvider(closeItem, MenuItem.CommandProperty));
 			closeItem.Order = ToolbarItemOrder.Primary;
 			closeItem.Priority = 0;
@@ -228,8 +228,7 @@ namespace TelreRen.Views {
 		/// for that exact property.
 		/// </summary>
 		private static string TranslateText(string key, object target, BindableProperty property) {
-			var extension = new TranslateExtension { Text = key };
-			return (string)((IMarkupExtension)extension).ProvideValue(new ValueTargetProvider(target, property));
+			return (string)new TranslateExtension { Text = key }.ProvideValue(new ValueTargetProvider(target, property));
 		}
 
 		private sealed class ValueTargetProvider : IServiceProvider, IProvideValueTarget {
