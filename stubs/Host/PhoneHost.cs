@@ -228,7 +228,7 @@ namespace TelreRen.Host
                     action();
                     for (var round = 0; round < 50; round++)
                     {
-                        _loop.PumpUntilIdle(SettleTimeout);
+                        _loop.PumpUntilIdle(SettleTimeout, Busy);
                         var changed = UpdateAppearing();
                         _screen = _asleep ? new Host.Screen { Text = "(the app is in the background)\n" } : Host.Screen.Draw(Chain());
                         _screen.ItemsAppearing.ForEach(raise => raise());
@@ -251,6 +251,10 @@ namespace TelreRen.Host
                 chain.Add(page);
             return chain;
         }
+
+        // The app waits on its server: a visible page's view model is busy (BaseViewModel.RunSafe keeps IsBusy true
+        // around every server call).
+        bool Busy() => Chain().Any(p => p.BindingContext is TelreRen.ViewModels.BaseViewModel { IsBusy: true });
 
         // Diffs the visible pages with the previous ones: those that left disappear (innermost first), those that
         // joined appear (outermost first; Xamarin.Forms' own cascade to CurrentPage is guarded against repeats).

@@ -30,14 +30,15 @@ namespace TelreRen.Host
 
         public override SynchronizationContext CreateCopy() => this;
 
-        // Runs queued work until there has been none, and no HTTP request in flight, for a quiet period.
-        public void PumpUntilIdle(TimeSpan timeout)
+        // Runs queued work until there has been none, no HTTP request in flight and the app not busy (waiting on its
+        // server), for a quiet period.
+        public void PumpUntilIdle(TimeSpan timeout, Func<bool> busy)
         {
             var clock = Stopwatch.StartNew();
             var lastWork = TimeSpan.Zero;
             while (clock.Elapsed < timeout)
                 if (_queue.TryDequeue(out var work)) { work.Run(work.State); lastWork = clock.Elapsed; }
-                else if (Volatile.Read(ref _httpInFlight) > 0) { lastWork = clock.Elapsed; _posted.WaitOne(5); }
+                else if (Volatile.Read(ref _httpInFlight) > 0 || busy()) { lastWork = clock.Elapsed; _posted.WaitOne(5); }
                 else if (clock.Elapsed - lastWork >= Quiet) return;
                 else _posted.WaitOne(10);
         }

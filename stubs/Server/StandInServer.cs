@@ -41,6 +41,10 @@ public static class StandInServer
         var app = b.Build();
         var gate = new SemaphoreSlim(1);
 
+        // A phone's network never answers within the call that sends the request; on loopback this server could, and
+        // the app's work after the answer would then run inside that call. A short wait before each answer prevents it.
+        app.Use(async (c, next) => { await Task.Delay(30); await next(); });
+
         app.Use(async (c, next) =>
         {
             await gate.WaitAsync();
